@@ -187,7 +187,7 @@ namespace BillQuickSDK2012
         {
             Microsoft.Win32.RegistryKey objRegKey;
 
-            objRegKey = Microsoft.Win32.Registry.CurrentUser.CreateSubKey("SOFTWARE\\BRINOMEX\\BQSDK");
+            objRegKey = Microsoft.Win32.Registry.CurrentUser?.CreateSubKey("SOFTWARE\\BRINOMEX\\BQSDK");
 
             if (objRegKey == null)
             {

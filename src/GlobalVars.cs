@@ -181,8 +181,7 @@ namespace BillQuickSDK2012
                 cnn = new OleDbConnection(gs_ConnStr);
                 cnn.Open();
                 OleDbCommand cmd = new OleDbCommand(strSQL, cnn);
-                cmd.ExecuteNonQuery();
-                return 0;
+                return cmd.ExecuteNonQuery();
             }
             catch (Exception e)
             {
