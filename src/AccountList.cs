@@ -105,6 +105,10 @@ namespace BillQuickSDK2012
                     AccountListList[i + 1].AccountName = dt.Rows[i]["accountName"].ToString();
                     AccountListList[i + 1].AccountDesc = dt.Rows[i]["accountDesc"].ToString();
                     AccountListList[i + 1].IsInActive = int.Parse(dt.Rows[i]["isInActive"].ToString());
+                    if (!Convert.IsDBNull(dt.Rows[i]["accountTypeID"])) AccountListList[i + 1].AccountTypeID = int.Parse(dt.Rows[i]["accountTypeID"].ToString());
+                    AccountListList[i + 1].ParentAccountID = dt.Rows[i]["parentAccountID"].ToString();
+                    if (!Convert.IsDBNull(dt.Rows[i]["openBalance"])) AccountListList[i + 1].OpenBalance = double.Parse(dt.Rows[i]["openBalance"].ToString());
+                    if (!Convert.IsDBNull(dt.Rows[i]["openBalanceDate"])) AccountListList[i + 1].OpenBalanceDate = DateTime.Parse(dt.Rows[i]["openBalanceDate"].ToString());
                     AccountListList[i + 1].IsDirtyReset();
                 }
             

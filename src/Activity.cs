@@ -337,7 +337,7 @@ namespace BillQuickSDK2012
                 throw objException;
             }
 
-            if (ActData.IsDirty(ActivityDataTable.IsDirtyenum.activityDescription) && ActData.ActivityDescription == "" || ActData.ActivityDescription == null)
+            if (ActData.IsDirty(ActivityDataTable.IsDirtyenum.activityDescription) && (ActData.ActivityDescription == "" || ActData.ActivityDescription == null))
             {
                 BQSDKException objException = new BQSDKException("Activity Description is required field");
                 objException.Code = 1011;
@@ -366,7 +366,7 @@ namespace BillQuickSDK2012
             {
                 string sSQL = "";
 
-                if (ActData.IsDirty(ActivityDataTable.IsDirtyenum.activityID))
+                if (ActData.IsDirty(ActivityDataTable.IsDirtyenum.activityID) || ActData.IsDirty(ActivityDataTable.IsDirtyenum.activityCode) || ActData.IsDirty(ActivityDataTable.IsDirtyenum.activitySub))
                     sSQL += GlobalVars.gf_AppendSQLUpdateString("ActivityID", ActData.ActivityCode + ":" + ActData.ActivitySub, "", GlobalVars.gs_DataProvider);
 
                 if (ActData.IsDirty(ActivityDataTable.IsDirtyenum.activityDescription))
