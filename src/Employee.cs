@@ -372,7 +372,7 @@ namespace BillQuickSDK2012
 				bqsdkException7.Code = 1011;
 				throw bqsdkException7;
 			}
-			if (!GlobalVars.gb_EmpOTBillRate)
+			if (!EmpData.IsDirty(EmployeeDataTable.IsDirtyenum.empOTBillRate))
 			{
 				EmpData.EmpOTBillRate = EmpData.EmpBillRate;
 			}
@@ -380,7 +380,7 @@ namespace BillQuickSDK2012
 			{
 				GlobalVars.gb_EmpOTBillRate = false;
 			}
-			if (!GlobalVars.gb_EmpOTCostRate)
+			if (!EmpData.IsDirty(EmployeeDataTable.IsDirtyenum.empOTPayRate))
 			{
 				EmpData.EmpOTPayRate =EmpData.EmpPayRate;
 			}
@@ -626,7 +626,7 @@ namespace BillQuickSDK2012
 					if ( GlobalVars.IDExists ( "CurrencyMultiplier", "CurrencyID", EmpData.CurrencyID.ToString() ) <= 0 )
 						EmpData.CurrencyID = null;
 
-			if (!GlobalVars.gb_EmpOTBillRate)
+			if (EmpData.IsDirty(EmployeeDataTable.IsDirtyenum.empBillRate) && !EmpData.IsDirty(EmployeeDataTable.IsDirtyenum.empOTBillRate))
 			{
 				EmpData.EmpOTBillRate = EmpData.EmpBillRate;
 			}
@@ -634,7 +634,7 @@ namespace BillQuickSDK2012
 			{
 				GlobalVars.gb_EmpOTBillRate = false;
 			}
-			if (!GlobalVars.gb_EmpOTCostRate)
+			if (EmpData.IsDirty(EmployeeDataTable.IsDirtyenum.empPayRate) && !EmpData.IsDirty(EmployeeDataTable.IsDirtyenum.empOTPayRate))
 			{
 				EmpData.EmpOTPayRate = EmpData.EmpPayRate;
 			}

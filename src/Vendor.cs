@@ -288,7 +288,14 @@ namespace BillQuickSDK2012
 		{
 			
 			GlobalVars.IsVendor = "-1";
-			return AddEmployee(EmpData);
+			try
+			{
+				return AddEmployee(EmpData);
+			}
+			finally
+			{
+				GlobalVars.IsVendor = "0";
+			}
 		} //End of AddVendor -(6)
 		
 		
@@ -310,7 +317,14 @@ namespace BillQuickSDK2012
 		public int UpdateVendor(EmployeeDataTable EmpData, System.DateTime LastUpdated)
 		{
 			GlobalVars.IsVendor = "-1";
-			return UpdateEmployee(EmpData, LastUpdated);
+			try
+			{
+				return UpdateEmployee(EmpData, LastUpdated);
+			}
+			finally
+			{
+				GlobalVars.IsVendor = "0";
+			}
 		} //End of UpdateVendor -(7)
 		
 		
