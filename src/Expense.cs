@@ -683,7 +683,7 @@ namespace BillQuickSDK2012
 
                     string sSQL = "";
 
-                    if (ExpData.IsDirty(ExpenseDataTable.IsDirtyenum.expID))
+                    if (ExpData.IsDirty(ExpenseDataTable.IsDirtyenum.expID) || ExpData.IsDirty(ExpenseDataTable.IsDirtyenum.expCode) || ExpData.IsDirty(ExpenseDataTable.IsDirtyenum.expSub))
                         sSQL = sSQL + GlobalVars.gf_AppendSQLUpdateString("ExpID", ExpData.ExpCode + ":" + ExpData.ExpSub, "", GlobalVars.gs_DataProvider);
 
 					if (ExpData.IsDirty(ExpenseDataTable.IsDirtyenum.expDescription))

@@ -437,6 +437,7 @@ namespace BillQuickSDK2012
             }
 
             Guid ELID = Guid.NewGuid();
+            ExpenseEntry.ELID = ELID;
             try
             {
                 int temp = -1;
