@@ -60,7 +60,7 @@ namespace BillQuickSDK2012
         {
             if (GlobalVars.gb_AllowConnect)
             {
-                string strSQL = "SELECT * FROM Project WHERE ProjectConType = '" + ProjectContractType.ToString() + "'";
+                string strSQL = "SELECT * FROM Project WHERE ProjectConType = '" + ContractTypeText(ProjectContractType) + "'";
                 if (FilterCreiteria != "")
                 {
                     strSQL = strSQL + " AND ";
@@ -493,34 +493,7 @@ namespace BillQuickSDK2012
                 strSQL = strSQL + "," + GlobalVars.gf_AppendSQLInsertString(ProjectData.ProjectCode, "", GlobalVars.gs_DataProvider);
                 strSQL = strSQL + "," + GlobalVars.gf_AppendSQLInsertString(ProjectData.ProjectConAmt.ToString(), "number", GlobalVars.gs_DataProvider);
 
-                switch (ProjectData.ProjectConType)
-                {
-                    case ProjectDataTable.ProjectContractType.HourlyNotToExceed:
-                        strSQL = strSQL + "," + GlobalVars.gf_AppendSQLInsertString("Hourly Not to Exceed", "", GlobalVars.gs_DataProvider);
-                        break;
-                    case ProjectDataTable.ProjectContractType.RecurringExpense:
-                        strSQL = strSQL + "," + GlobalVars.gf_AppendSQLInsertString("Recurring + Expense", "", GlobalVars.gs_DataProvider);
-                        break;
-                    case ProjectDataTable.ProjectContractType.RecurringWithCap:
-                        strSQL = strSQL + "," + GlobalVars.gf_AppendSQLInsertString("Recurring With Cap", "", GlobalVars.gs_DataProvider);
-                        break;
-                    case ProjectDataTable.ProjectContractType.CostPlusFixedFee:
-                        if (Convert.ToDouble(GlobalVars.Version) >= 10)
-                        {
-                            strSQL = strSQL + "," + GlobalVars.gf_AppendSQLInsertString("Cost + Fixed Fee", "", GlobalVars.gs_DataProvider);
-                        }
-                        break;
-                    case ProjectDataTable.ProjectContractType.CostPlusPercentage:
-                        if (Convert.ToDouble(GlobalVars.Version) >= 10)
-                        {
-                            strSQL = strSQL + "," + GlobalVars.gf_AppendSQLInsertString("Cost + Percentage", "", GlobalVars.gs_DataProvider);
-                        }
-                        break;
-                    default:
-                        strSQL = strSQL + "," + GlobalVars.gf_AppendSQLInsertString(ProjectData.ProjectConType.ToString(), "", GlobalVars.gs_DataProvider);
-                        break;
-                }
-
+                strSQL = strSQL + "," + GlobalVars.gf_AppendSQLInsertString(ContractTypeText(ProjectData.ProjectConType), "", GlobalVars.gs_DataProvider);
                 strSQL = strSQL + "," + GlobalVars.gf_AppendSQLInsertString(ProjectData.ProjectCost.ToString(), "number", GlobalVars.gs_DataProvider);
                 strSQL = strSQL + "," + GlobalVars.gf_AppendSQLInsertString(ProjectData.ProjectCountry, "", GlobalVars.gs_DataProvider);
                 strSQL = strSQL + "," + GlobalVars.gf_AppendSQLInsertString(ProjectData.ProjectExpAmt.ToString(), "number", GlobalVars.gs_DataProvider);
@@ -773,12 +746,12 @@ namespace BillQuickSDK2012
             try
             {
                 string pid = "-1";
+                string strSQL = "";
                 if (ProjectData.IsDirty(ProjectDataTable.IsDirtyenum.parentProjectID))
                 {
                     if (ProjectData.ParentProjectID == "" || ProjectData.ParentProjectID == null) pid = "0";
+                    strSQL = strSQL + GlobalVars.gf_AppendSQLUpdateString("ProjectIsPhase", pid, "number", GlobalVars.gs_DataProvider);
                 }
-                string strSQL = "";
-                strSQL = strSQL + GlobalVars.gf_AppendSQLUpdateString("ProjectIsPhase", pid, "number", GlobalVars.gs_DataProvider);
 
                 if (ProjectData.IsDirty(ProjectDataTable.IsDirtyenum.clientID)) strSQL += "," + GlobalVars.gf_AppendSQLUpdateString("ClientID", ProjectData.ClientID, "", GlobalVars.gs_DataProvider);
                 if (ProjectData.IsDirty(ProjectDataTable.IsDirtyenum.dueDate)) strSQL += "," + GlobalVars.gf_AppendSQLUpdateString("DueDate", GlobalVars.MakeUSDATE(ProjectData.DueDate.ToString()), "Date", GlobalVars.gs_DataProvider);
@@ -792,41 +765,11 @@ namespace BillQuickSDK2012
                 if (ProjectData.IsDirty(ProjectDataTable.IsDirtyenum.projectConAmt)) strSQL += "," + GlobalVars.gf_AppendSQLUpdateString("ProjectConAmt", ProjectData.ProjectConAmt.ToString(), "number", GlobalVars.gs_DataProvider);
                 if (ProjectData.IsDirty(ProjectDataTable.IsDirtyenum.projectBillSchedRecurrAmt)) strSQL += "," + GlobalVars.gf_AppendSQLUpdateString("ProjectBillSchedRecurrAmt", ProjectData.RecurringBillAmt.ToString(), "number", GlobalVars.gs_DataProvider);
 
-                if (ProjectData.IsDirty(ProjectDataTable.IsDirtyenum.projectConType))
-                {
-                    strSQL = strSQL + ",";
-                    switch (ProjectData.ProjectConType)
-                    {
-                        case ProjectDataTable.ProjectContractType.HourlyNotToExceed:
-                            strSQL = strSQL + GlobalVars.gf_AppendSQLUpdateString("ProjectConType", "Hourly Not to Exceed", "", GlobalVars.gs_DataProvider);
-                            break;
-                        case ProjectDataTable.ProjectContractType.RecurringExpense:
-                            strSQL = strSQL + GlobalVars.gf_AppendSQLUpdateString("ProjectConType", "Recurring + Expense", "", GlobalVars.gs_DataProvider);
-                            break;
-                        case ProjectDataTable.ProjectContractType.RecurringWithCap:
-                            strSQL = strSQL + GlobalVars.gf_AppendSQLUpdateString("ProjectConType", "Recurring With Cap", "", GlobalVars.gs_DataProvider);
-                            break;
-                        case ProjectDataTable.ProjectContractType.CostPlusFixedFee:
-                            if (Convert.ToDouble(GlobalVars.Version) >= 10)
-                            {
-                                strSQL = strSQL + GlobalVars.gf_AppendSQLUpdateString("ProjectConType", "Cost + Fixed Fee", "", GlobalVars.gs_DataProvider);
-                            }
-                            break;
-                        case ProjectDataTable.ProjectContractType.CostPlusPercentage:
-                            if (Convert.ToDouble(GlobalVars.Version) >= 10)
-                            {
-                                strSQL = strSQL + GlobalVars.gf_AppendSQLUpdateString("ProjectConType", "Cost + Percentage", "", GlobalVars.gs_DataProvider);
-                            }
-                            break;
-                        default:
-                            strSQL = strSQL + GlobalVars.gf_AppendSQLUpdateString("ProjectConType", ProjectData.ProjectConType.ToString(), "", GlobalVars.gs_DataProvider);
-                            break;
-                    }
-                }
+                if (ProjectData.IsDirty(ProjectDataTable.IsDirtyenum.projectConType)) strSQL += "," + GlobalVars.gf_AppendSQLUpdateString("ProjectConType", ContractTypeText(ProjectData.ProjectConType), "", GlobalVars.gs_DataProvider);
                 if (ProjectData.IsDirty(ProjectDataTable.IsDirtyenum.projectCost)) strSQL += "," + GlobalVars.gf_AppendSQLUpdateString("ProjectCost", ProjectData.ProjectCost.ToString(), "number", GlobalVars.gs_DataProvider);
                 if (ProjectData.IsDirty(ProjectDataTable.IsDirtyenum.projectCountry)) strSQL += "," + GlobalVars.gf_AppendSQLUpdateString("ProjectCountry", ProjectData.ProjectCountry, "", GlobalVars.gs_DataProvider);
                 if (ProjectData.IsDirty(ProjectDataTable.IsDirtyenum.projectExpAmt)) strSQL += "," + GlobalVars.gf_AppendSQLUpdateString("ProjectExpAmt", ProjectData.ProjectExpAmt.ToString(), "number", GlobalVars.gs_DataProvider);
-                if (ProjectData.IsDirty(ProjectDataTable.IsDirtyenum.projectID)) strSQL += "," + GlobalVars.gf_AppendSQLUpdateString("ProjectID", ProjectData.ProjectCode + ":" + ProjectData.ProjectPhase, "", GlobalVars.gs_DataProvider);
+                if (ProjectData.IsDirty(ProjectDataTable.IsDirtyenum.projectID) || ProjectData.IsDirty(ProjectDataTable.IsDirtyenum.projectCode) || ProjectData.IsDirty(ProjectDataTable.IsDirtyenum.projectPhase)) strSQL += "," + GlobalVars.gf_AppendSQLUpdateString("ProjectID", ProjectData.ProjectCode + ":" + ProjectData.ProjectPhase, "", GlobalVars.gs_DataProvider);
                 if (ProjectData.IsDirty(ProjectDataTable.IsDirtyenum.projectMemo)) strSQL += "," + GlobalVars.gf_AppendSQLUpdateString("ProjectMemo", ProjectData.ProjectMemo, "", GlobalVars.gs_DataProvider);
                 if (ProjectData.IsDirty(ProjectDataTable.IsDirtyenum.projectName)) strSQL += "," + GlobalVars.gf_AppendSQLUpdateString("ProjectName", ProjectData.ProjectName, "", GlobalVars.gs_DataProvider);
                 if (ProjectData.IsDirty(ProjectDataTable.IsDirtyenum.projectPhase)) strSQL += "," + GlobalVars.gf_AppendSQLUpdateString("ProjectPhase", ProjectData.ProjectPhase, "", GlobalVars.gs_DataProvider);
@@ -887,6 +830,23 @@ namespace BillQuickSDK2012
             finally
             {
                 ProjectData.IsDirtyReset();
+            }
+        }
+
+        /// <summary>
+        /// The text that the data file stores for a contract type: written by AddProject and UpdateProject, filtered on by GetProject.
+        /// </summary>
+        private static string ContractTypeText(ProjectDataTable.ProjectContractType ConType)
+        {
+            switch (ConType)
+            {
+                case ProjectDataTable.ProjectContractType.HourlyNotToExceed: return "Hourly Not to Exceed";
+                case ProjectDataTable.ProjectContractType.Marketting: return "Marketing";
+                case ProjectDataTable.ProjectContractType.RecurringWithCap: return "Recurring With Cap";
+                case ProjectDataTable.ProjectContractType.RecurringExpense: return "Recurring + Expense";
+                case ProjectDataTable.ProjectContractType.CostPlusFixedFee: return "Cost + Fixed Fee";
+                case ProjectDataTable.ProjectContractType.CostPlusPercentage: return "Cost + Percentage";
+                default: return ConType.ToString();
             }
         }
 
