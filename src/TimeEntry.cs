@@ -672,12 +672,12 @@ return returnvalue;
             }
             else
             {
-                returnhours = Convert.ToInt16(hours);
-                painting = hours - Convert.ToInt16(hours);
+                returnhours = Math.Truncate(hours);
+                painting = hours - Math.Truncate(hours);
                 painting = Math.Round(Convert.ToDouble(painting), 2);
-                painting_chip = Convert.ToInt16(Convert.ToDouble(painting) / fdbl_TimeIncr);
                 chips_set = 100 * fdbl_TimeIncr;
-                chips = 100 * Convert.ToDouble(painting);
+                chips = Math.Round(100 * Convert.ToDouble(painting));
+                painting_chip = Convert.ToInt16(Math.Truncate(chips / chips_set));
                 chips = Convert.ToUInt16(chips % chips_set);
                 /* Check for even match */
                 if (chips == 0)
@@ -868,7 +868,7 @@ return returnvalue;
 
                 int dblStartTime = 0;
                 int dblStopTime = 0;
-                if (TimeEntry.IsDirty(TimeEntryDataTable.IsDirtyenum.startTime))
+                if (TimeEntry.IsDirty(TimeEntryDataTable.IsDirtyenum.startTime) || TimeEntry.IsDirty(TimeEntryDataTable.IsDirtyenum.stopTime))
                 {
                     if (TimeEntry.StartTime != null && TimeEntry.StartTime != string.Empty)
                     {
@@ -876,9 +876,7 @@ return returnvalue;
                     }
                     else
                         dblStartTime = -1;
-                }
-                if (TimeEntry.IsDirty(TimeEntryDataTable.IsDirtyenum.stopTime))
-                {
+
                     if (TimeEntry.StopTime != null && TimeEntry.StopTime != string.Empty)
                     {
                         dblStopTime = GlobalVars.convertTimeStringToInt(TimeEntry.StopTime);

@@ -123,5 +123,4 @@ namespace BillQuickSDK2012.Tests
             }
         }
     }
-
 }
