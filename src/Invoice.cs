@@ -434,7 +434,7 @@ namespace BillQuickSDK2012
 
 				strSQL=strSQL + GlobalVars.gf_AppendSQLInsertString(InvoiceData.ServiceTaxAmt.ToString(),"Number", GlobalVars.gs_DataProvider) + ",";
 				strSQL=strSQL + GlobalVars.gf_AppendSQLInsertString(InvoiceData.ExpTaxAmt.ToString(),"Number", GlobalVars.gs_DataProvider) + ",";
-				strSQL=strSQL + GlobalVars.gf_AppendSQLInsertString(InvoiceData.TransactionInvBillAmt.ToString(),"Number", GlobalVars.gs_DataProvider)+ ",";
+				strSQL=strSQL + GlobalVars.gf_AppendSQLInsertString(InvoiceData.ServiceAmt.ToString(),"Number", GlobalVars.gs_DataProvider)+ ",";
 				strSQL=strSQL + GlobalVars.gf_AppendSQLInsertString(InvoiceData.ExpAmt.ToString(),"Number", GlobalVars.gs_DataProvider) + ",";
 				strSQL=strSQL + GlobalVars.gf_AppendSQLInsertString(InvoiceData.MainServiceTaxAmt.ToString(),"Number", GlobalVars.gs_DataProvider)+ ",";
 				strSQL=strSQL + GlobalVars.gf_AppendSQLInsertString(InvoiceData.MainExpenseTaxAmt.ToString(),"Number", GlobalVars.gs_DataProvider)+ ",";

@@ -346,7 +346,7 @@ namespace BillQuickSDK2012
                     strSQL += GlobalVars.gf_AppendSQLInsertString(PaymentDetails.PayAmt.ToString(), "number", GlobalVars.gs_DataProvider);
                 }
                 strSQL += ",";
-                strSQL += GlobalVars.gf_AppendSQLInsertString((PaymentDetails.PayMethod).GetHashCode().ToString() ,"number", GlobalVars.gs_DataProvider);
+                strSQL += GlobalVars.gf_AppendSQLInsertString(PaymentDetails.PayMethod == PaymentDataTable.PaymentType.UseRetainer ? "A" : (PaymentDetails.PayMethod).GetHashCode().ToString(), "", GlobalVars.gs_DataProvider);
                 strSQL += ",";
                 strSQL += GlobalVars.gf_AppendSQLInsertString(PaymentDetails.PayRef, "", GlobalVars.gs_DataProvider);
                 strSQL += ",";
@@ -360,7 +360,7 @@ namespace BillQuickSDK2012
                 // (PayID is NULL), then from the Client table. If the lookup returns null,
                 // objRes.ToString() throws and is reported as an SDK error.
                 object objRes = new object();
-                if(PaymentDetails.ProjectID !=null)
+                if(!string.IsNullOrEmpty(PaymentDetails.ProjectID))
                 {
                     strLookupSQL = "Select ClientID from Project where ProjectID ='" + GlobalVars.gf_CleanString(PaymentDetails.ProjectID) + "'";
                 }
@@ -405,7 +405,7 @@ namespace BillQuickSDK2012
                 strSQL += ",";
                 // ProjectID comes from the caller, or "{CLIENT RETAINER}" for a retainer, or else
                 // from the unpaid invoice row.
-                if(PaymentDetails.ProjectID != null)
+                if(!string.IsNullOrEmpty(PaymentDetails.ProjectID))
                 {
                     objRes = PaymentDetails.ProjectID.ToString();
                 }
