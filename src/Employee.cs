@@ -376,17 +376,9 @@ namespace BillQuickSDK2012
 			{
 				EmpData.EmpOTBillRate = EmpData.EmpBillRate;
 			}
-			else
-			{
-				GlobalVars.gb_EmpOTBillRate = false;
-			}
 			if (!EmpData.IsDirty(EmployeeDataTable.IsDirtyenum.empOTPayRate))
 			{
 				EmpData.EmpOTPayRate =EmpData.EmpPayRate;
-			}
-			else
-			{
-				GlobalVars.gb_EmpOTCostRate = false;
 			}
 
 			try
@@ -630,17 +622,9 @@ namespace BillQuickSDK2012
 			{
 				EmpData.EmpOTBillRate = EmpData.EmpBillRate;
 			}
-			else
-			{
-				GlobalVars.gb_EmpOTBillRate = false;
-			}
 			if (EmpData.IsDirty(EmployeeDataTable.IsDirtyenum.empPayRate) && !EmpData.IsDirty(EmployeeDataTable.IsDirtyenum.empOTPayRate))
 			{
 				EmpData.EmpOTPayRate = EmpData.EmpPayRate;
-			}
-			else
-			{
-				GlobalVars.gb_EmpOTCostRate = false;
 			}
 
 			if (!GlobalVars.gb_AllowConnect)

@@ -17,8 +17,6 @@ namespace BillQuickSDK2012
         public static int maxRowsReturned = 500;
 
         public static bool gb_AllowConnect = false;
-        public static bool gb_EmpOTBillRate = false;
-        public static bool gb_EmpOTCostRate = false;
         public static string DBFileName;
         public static string IsVendor = "0";
         public static string BQCompanyName;

@@ -1039,7 +1039,6 @@ namespace BillQuickSDK2012
             set
             {
                 SetDirty(IsDirtyenum.empOTPayRate, true);
-                GlobalVars.gb_EmpOTCostRate = true;
                 empOTPayRate = value;
             }
             get
@@ -1057,7 +1056,6 @@ namespace BillQuickSDK2012
             set
             {
                 SetDirty(IsDirtyenum.empOTBillRate, true);
-                GlobalVars.gb_EmpOTBillRate = true;
                 empOTBillRate = value;
             }
             get
