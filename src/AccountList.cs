@@ -86,7 +86,7 @@ namespace BillQuickSDK2012
             DataTable dt;
             AccountListDataTable[] AccountListList;
 
-            dt = GlobalVars.GetDataTable(strSQL, PageNo);
+            dt = GetAccountList(strSQL, PageNo);
             AccountListList = new AccountListDataTable[dt.Rows.Count + 1];
             GlobalVars.IsValidationOn = false;                      //don't want validation yet
 

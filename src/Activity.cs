@@ -422,16 +422,14 @@ namespace BillQuickSDK2012
 
                 sSQL = "UPDATE Activity SET " + sSQL;
 
-                return GlobalVars.ExecuteNonQuery(sSQL);
+                int res = GlobalVars.ExecuteNonQuery(sSQL);
+                ActData.IsDirtyReset();
+                return res;
                 
             }
             catch (Exception objException)
             {
                 throw objException;
-            }
-            finally
-            {
-                ActData.IsDirtyReset();
             }
         }
         /// <summary>

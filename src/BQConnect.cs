@@ -370,7 +370,7 @@ namespace BillQuickSDK2012
             AddKey("InitialCatalog", DatabaseName);
             AddKey("SQLsaPwd", Password);
             AddKey("SQLsaID", UserName);
-            AddKey("UseWunAuth", "0");
+            AddKey("UseWinAuth", "0");
             
             StringBuilder strDBFilePath = new StringBuilder(255);
             StringBuilder strErrMsg = new StringBuilder(255);
@@ -406,6 +406,7 @@ namespace BillQuickSDK2012
             BQSDKException excp;
 
             strSQL = "SELECT CoName FROM Company;";
+            GlobalVars.gb_AllowConnect = false;
            
             try
             {
@@ -452,6 +453,7 @@ namespace BillQuickSDK2012
             {
                 GlobalVars.DBFileName = Path.GetFileName(GlobalVars.gs_DBPath);
             }
+            GlobalVars.gb_AllowConnect = true;
             return true;
         }
      

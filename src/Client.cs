@@ -106,7 +106,7 @@ namespace BillQuickSDK2012
 			DataTable oTable;
 			try
 			{
-				oTable = GlobalVars.GetDataTable(strSQL, PageNo);
+				oTable = GetClient(strSQL, PageNo);
 			}
 			catch (Exception e)
 			{
@@ -370,16 +370,14 @@ namespace BillQuickSDK2012
 					strSQL = strSQL.Substring(1);
 				strSQL = "UPDATE Client SET " + strSQL;
 
-				return GlobalVars.ExecuteNonQuery(strSQL);
+				int i = GlobalVars.ExecuteNonQuery(strSQL);
+				ClientData.IsDirtyReset();
+				return i;
 
 			}
 			catch (Exception e)
 			{
 				throw (e);
-			}
-			finally
-			{
-				ClientData.IsDirtyReset();
 			}
 		}
 		public int DeleteClient(string ClientID)

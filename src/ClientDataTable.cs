@@ -45,11 +45,11 @@ namespace BillQuickSDK2012
             }
         }
         /// <summary>
-        /// Throws NullReferenceException if no setter has run yet, because IsDirtyArray is only
-        /// created in SetDirty.
+        /// Does nothing if no setter has run yet, because IsDirtyArray is only created in SetDirty.
         /// </summary>
         internal void IsDirtyReset()
         {
+            if (IsDirtyArray == null) return;
             for (int intCtr = 0; intCtr <= IsDirtyArray.Length - 1; intCtr++)
             {
                 IsDirtyArray[intCtr] = false;

@@ -116,7 +116,7 @@ namespace BillQuickSDK2012
 
             try
             {
-                dtCurrencyMultiplier = GlobalVars.GetDataTable(strSQL, PageNo);
+                dtCurrencyMultiplier = GetCurrencyMultiplier(strSQL, PageNo);
             }
             catch (Exception excp)
             {

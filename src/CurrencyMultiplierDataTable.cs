@@ -69,6 +69,7 @@ namespace BillQuickSDK2012
 			}
 			internal void IsDirtyReset()
 			{
+				if(IsDirtyArray==null) return;
 				for(int i=0;i<IsDirtyArray.Length;i++)
 				{
 					IsDirtyArray[i]=false;

@@ -159,7 +159,7 @@ namespace BillQuickSDK2012
 			EmployeeDataTable[] Employee;
 			try
 			{
-				EmployeeData = GlobalVars.GetDataTable (strSQL, PageNo);
+				EmployeeData = GetEmployee(strSQL, PageNo);
 			}
 			catch (Exception ex)
 			{
@@ -733,16 +733,14 @@ namespace BillQuickSDK2012
 				}
 				strSQLUpdate = "UPDATE Employee SET " +strSQLUpdate;	
 
-				return(GlobalVars.ExecuteNonQuery(strSQLUpdate));
+				int nUpdated = GlobalVars.ExecuteNonQuery(strSQLUpdate);
+				EmpData.IsDirtyReset();
+				return nUpdated;
 			}
 			catch (Exception ex)
 			{
 				throw ex;
 			}
-			finally
-			{
-				EmpData.IsDirtyReset();
-			}		
 		}
 
 		/// <summary>

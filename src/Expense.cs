@@ -279,7 +279,7 @@ namespace BillQuickSDK2012
 
                 try
                 {
-                    oDataTable = GlobalVars.GetDataTable(strSQL, PageNo);
+                    oDataTable = GetExpense(strSQL, PageNo);
                 }
                 catch (Exception Ex)
                 {
@@ -742,7 +742,9 @@ namespace BillQuickSDK2012
                     if (sSQL.StartsWith(","))
                         sSQL = sSQL.Substring(1);
                     sSQL = "UPDATE Expense SET " + sSQL;
-                    return GlobalVars.ExecuteNonQuery(sSQL);
+                    int iRetVal = GlobalVars.ExecuteNonQuery(sSQL);
+                    ExpData.IsDirtyReset();
+                    return iRetVal;
                 }
 
                 catch (BQSDKException Ex)
@@ -753,10 +755,6 @@ namespace BillQuickSDK2012
                 catch (Exception Ex)
                 {
                     throw Ex;
-                }
-                finally
-                {
-                    ExpData.IsDirtyReset();
                 }
 
             }

@@ -153,7 +153,7 @@ namespace BillQuickSDK2012
                         temp = "SELECT * FROM ExpenseLog ";
                         break;
                 }
-                if (FilterCriteria2 != "")
+                if (!string.IsNullOrEmpty(FilterCriteria2))
                 {
                     if (FilterCriteria != Type.Employee && FilterCriteria != Type.Expense && FilterCriteria != Type.Project)
                         temp += " WHERE " + FilterCriteria2;
@@ -514,7 +514,7 @@ namespace BillQuickSDK2012
                 if (Convert.ToDouble(GlobalVars.Version) >= 10.0)
                 {
                     sSql += ",";
-                    sSql += GlobalVars.gf_AppendSQLInsertString(GlobalVars.MakeUSDATE(ExpenseEntry.ELDate.ToString()), "Date", GlobalVars.gs_DataProvider);
+                    sSql += GlobalVars.gf_AppendSQLInsertString(GlobalVars.MakeUSDATE(DateTime.UtcNow.ToString()), "Date", GlobalVars.gs_DataProvider);
                 }
                 if (Convert.ToDouble(GlobalVars.Version) >= 12.0)
                 {
@@ -647,13 +647,13 @@ namespace BillQuickSDK2012
                 if (ExpenseEntry.IsDirty(ExpenseLogDataTable.IsDirtyenum.eLDate)) SET += "," + GlobalVars.gf_AppendSQLUpdateString("ELDate", GlobalVars.MakeUSDATE(ExpenseEntry.ELDate.ToString()), "Date", GlobalVars.gs_DataProvider);
                 if (ExpenseEntry.IsDirty(ExpenseLogDataTable.IsDirtyenum.eLUnits)) SET += "," + GlobalVars.gf_AppendSQLUpdateString("ELUnits", ExpenseEntry.ELUnits.ToString(), "number", GlobalVars.gs_DataProvider);
                 if (ExpenseEntry.ELMemo == "" || ExpenseEntry.ELMemo == null) temp = 0;
-                SET += "," + GlobalVars.gf_AppendSQLUpdateString("ELMemoFlag", temp.ToString(), "number", GlobalVars.gs_DataProvider);
+                if (ExpenseEntry.IsDirty(ExpenseLogDataTable.IsDirtyenum.eLMemo)) SET += "," + GlobalVars.gf_AppendSQLUpdateString("ELMemoFlag", temp.ToString(), "number", GlobalVars.gs_DataProvider);
                 if (ExpenseEntry.IsDirty(ExpenseLogDataTable.IsDirtyenum.eLPosted)) SET += "," + GlobalVars.gf_AppendSQLUpdateString("ELPosted", ExpenseEntry.ELPosted.ToString(), "number", GlobalVars.gs_DataProvider);
                 if (ExpenseEntry.IsDirty(ExpenseLogDataTable.IsDirtyenum.eLTax1)) SET += "," + GlobalVars.gf_AppendSQLUpdateString("ELTax1", ExpenseEntry.ELTax1.ToString(), "number", GlobalVars.gs_DataProvider);
                 if (ExpenseEntry.IsDirty(ExpenseLogDataTable.IsDirtyenum.eLTax2)) SET += "," + GlobalVars.gf_AppendSQLUpdateString("ELTax2", ExpenseEntry.ELTax2.ToString(), "number", GlobalVars.gs_DataProvider);
                 if (ExpenseEntry.IsDirty(ExpenseLogDataTable.IsDirtyenum.eLTax3)) SET += "," + GlobalVars.gf_AppendSQLUpdateString("ELTax3", ExpenseEntry.ELTax3.ToString(), "number", GlobalVars.gs_DataProvider);
                 if (ExpenseEntry.ELTax1 != 0 || ExpenseEntry.ELTax2 != 0 || ExpenseEntry.ELTax3 != 0) taxflag = -1;
-                SET += "," + GlobalVars.gf_AppendSQLUpdateString("ELTaxFlag", taxflag.ToString(), "number", GlobalVars.gs_DataProvider);
+                if (ExpenseEntry.IsDirty(ExpenseLogDataTable.IsDirtyenum.eLTax1) || ExpenseEntry.IsDirty(ExpenseLogDataTable.IsDirtyenum.eLTax2) || ExpenseEntry.IsDirty(ExpenseLogDataTable.IsDirtyenum.eLTax3)) SET += "," + GlobalVars.gf_AppendSQLUpdateString("ELTaxFlag", taxflag.ToString(), "number", GlobalVars.gs_DataProvider);
                 if (ExpenseEntry.IsDirty(ExpenseLogDataTable.IsDirtyenum.reimbursable)) SET += "," + GlobalVars.gf_AppendSQLUpdateString("Reimbursable", ExpenseEntry.Reimbursable.ToString(), "number", GlobalVars.gs_DataProvider);
                 if (ExpenseEntry.IsDirty(ExpenseLogDataTable.IsDirtyenum.eLPaid)) SET += "," + GlobalVars.gf_AppendSQLUpdateString("ELPaid", ExpenseEntry.ELPaid.ToString(), "number", GlobalVars.gs_DataProvider);
                 string sSql1 = "Select issub from Employee where EmployeeID=" + GlobalVars.gf_AppendSQLInsertString(ExpenseEntry.EmployeeID, "", GlobalVars.gs_DataProvider) + ";";
@@ -678,22 +678,20 @@ namespace BillQuickSDK2012
                     if (ExpenseEntry.IsDirty(ExpenseLogDataTable.IsDirtyenum.currencyMultiplier)) SET += "," + GlobalVars.gf_AppendSQLUpdateString("CurrencyMultiplier", ExpenseEntry.CurrencyMultiplier.ToString(), "number", GlobalVars.gs_DataProvider);
                     if (ExpenseEntry.IsDirty(ExpenseLogDataTable.IsDirtyenum.incomeAccountID)) SET += "," + GlobalVars.gf_AppendSQLUpdateString("IncomeAccountID", ExpenseEntry.IncomeAccountID.ToString(), "", GlobalVars.gs_DataProvider);
                     if (ExpenseEntry.IsDirty(ExpenseLogDataTable.IsDirtyenum.expenseAccountID)) SET += "," + GlobalVars.gf_AppendSQLUpdateString("ExpenseAccountID", ExpenseEntry.ExpenseAccountID.ToString(), "", GlobalVars.gs_DataProvider);
-                    SET += "," + GlobalVars.gf_AppendSQLUpdateString("ELCostForeign", (ExpenseEntry.ELCost * ExpenseEntry.CurrencyMultiplier).ToString(), "number", GlobalVars.gs_DataProvider);
+                    if (ExpenseEntry.IsDirty(ExpenseLogDataTable.IsDirtyenum.eLCost) || ExpenseEntry.IsDirty(ExpenseLogDataTable.IsDirtyenum.currencyMultiplier)) SET += "," + GlobalVars.gf_AppendSQLUpdateString("ELCostForeign", (ExpenseEntry.IsDirty(ExpenseLogDataTable.IsDirtyenum.eLCost) ? ExpenseEntry.ELCost.ToString() : "ELCost") + " * " + (ExpenseEntry.IsDirty(ExpenseLogDataTable.IsDirtyenum.currencyMultiplier) ? ExpenseEntry.CurrencyMultiplier.ToString() : "CurrencyMultiplier"), "number", GlobalVars.gs_DataProvider);
                 }
                 
                 SET += " WHERE ELID=" + GlobalVars.gf_AppendSQLInsertString(ExpenseEntry.ELID.ToString(), "Guid", GlobalVars.gs_DataProvider);
 
                 if (SET.StartsWith(",")) SET = SET.Substring(1);
                 SET = "UPDATE ExpenseLog SET " + SET;
-                return GlobalVars.ExecuteNonQuery(SET);
+                int updated = GlobalVars.ExecuteNonQuery(SET);
+                ExpenseEntry.IsDirtyReset();
+                return updated;
             }
             catch (Exception ex)
             {
                 throw (ex);
-            }
-            finally
-            {
-                ExpenseEntry.IsDirtyReset();
             }
         }
 

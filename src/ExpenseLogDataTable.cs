@@ -83,7 +83,7 @@ namespace BillQuickSDK2012
         }
         internal void IsDirtyReset()
         {
-
+            if (IsDirtyArray == null) return;
             for (int i = 0; i <= IsDirtyArray.Length - 1; i++)
             {
                 IsDirtyArray[i] = false;

@@ -93,6 +93,12 @@ namespace BillQuickSDK2012
                     pSQL += " WHERE " + sFilter;
                 }
             }
+            if (!checkSQL(pSQL))
+            {
+                BQSDKException ex = new BQSDKException("The SQL Query should only be a SELECT Query");
+                ex.Code = 1000;
+                throw ex;
+            }
 
             OleDbConnection oCnn = null;
             int recCount = 0;
@@ -142,9 +148,10 @@ namespace BillQuickSDK2012
                 adap.Fill(dt);
                 return dt;
             }
-            catch
+            catch (Exception e)
             {
-                return dt;
+                gs_ErrMessage = e.Message;
+                throw e;
             }
         }
         public static DataTable GetDataTable(string strSQL, int pCurrentPage)
@@ -193,7 +200,11 @@ namespace BillQuickSDK2012
         }
         public static bool checkSQL(string strSQL)
         {
-            return strSQL.ToUpper().StartsWith("SELECT");
+            // One SELECT statement only: outside its quoted values and [names] no comment may stand,
+            // nor a second statement, after a ';' or (as SQL Server runs them) after a space.
+            string sOutside = Regex.Replace(strSQL, @"'[^']*'|""[^""]*""|\[[^\]]*\]", " ");
+            return strSQL.ToUpper().StartsWith("SELECT")
+                && !Regex.IsMatch(sOutside, @";\s*\S|--|/\*|\b(INSERT|UPDATE|DELETE|DROP|ALTER|CREATE|TRUNCATE|MERGE|INTO|EXEC|EXECUTE|DECLARE|SET|GRANT|REVOKE|DENY|USE|BACKUP|RESTORE|SHUTDOWN|KILL|DBCC|BULK|WAITFOR)\b", RegexOptions.IgnoreCase);
         }
         public static string gf_AppendSQLUpdateString(string pFieldName, string pValue, string pDataType, string pDataProvider)
         {

@@ -66,7 +66,7 @@ namespace BillQuickSDK2012
 				DataTable InvoiceData;
 				try
 				{
-					InvoiceData = GlobalVars.GetDataTable(strSQL,PageNo);
+					InvoiceData = GetInvoiceDataTable(strSQL,PageNo);
 				}
 				catch(Exception ex)
 				{
@@ -185,7 +185,7 @@ namespace BillQuickSDK2012
 			{
 				string strSQL="SELECT * ";
 				strSQL=strSQL + " FROM TransactionTable ";
-				strSQL=strSQL + " WHERE TransactionTable.PayID Is Null;";
+				strSQL=strSQL + " WHERE(((TransactionTable.IsDraft) = 0) And ((TransactionTable.PayID) Is Null));";
 				return GetInvoiceBySQL(strSQL,PageNo);
 			}
 			

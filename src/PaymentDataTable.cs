@@ -290,7 +290,7 @@ namespace BillQuickSDK2012
 				SetDirty(IsDirtyenum.transactionInvNum,true);
 				if(GlobalVars.IsValidationOn)
 				{
-					if(value.Length>95)
+					if(value != null && value.Length>95)
 					{
 						BQSDKException objExcp=new BQSDKException("InvoiceNum can not exceed 95 characters");
 						objExcp.Code = 1000;

@@ -821,15 +821,13 @@ namespace BillQuickSDK2012
                 strSQL = strSQL + " WHERE ProjectID=" + GlobalVars.gf_AppendSQLInsertString(ProjectData.ProjectID, "", GlobalVars.gs_DataProvider) + ";";
                 if (strSQL.StartsWith(",")) strSQL = strSQL.Substring(1);
                 strSQL = "UPDATE Project SET " + strSQL;
-                return GlobalVars.ExecuteNonQuery(strSQL);
+                int i = GlobalVars.ExecuteNonQuery(strSQL);
+                ProjectData.IsDirtyReset();
+                return i;
             }
             catch (System.Exception ex)
             {
                 throw ex;
-            }
-            finally
-            {
-                ProjectData.IsDirtyReset();
             }
         }
 

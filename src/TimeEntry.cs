@@ -207,7 +207,7 @@ namespace BillQuickSDK2012
 
             try
             {
-                dt = GlobalVars.GetDataTable(strSQL, PageNo);
+                dt = GetTimeEntry(strSQL, PageNo);
             }
             catch (Exception Ex)
             {
@@ -463,7 +463,7 @@ namespace BillQuickSDK2012
                 }
                 else
                     dblStopTime = -1;
-                if (dblStopTime < dblStartTime)
+                if (dblStopTime > -1 && dblStopTime < dblStartTime)
                 {
                     BQSDKException Ex = new BQSDKException("Stop Time should be greater than Start Time");
                     Ex.Code = 1011;
@@ -623,7 +623,7 @@ if (Convert.ToDouble(GlobalVars.Version) >= 13)
 if (Convert.ToDouble(GlobalVars.Version)>=10)
 {
     strSQL+=",";
-    strSQL+= GlobalVars.gf_AppendSQLInsertString(GlobalVars.MakeUSDATE(TimeEntry.TEDate.ToString()), "Date", GlobalVars.gs_DataProvider); // CreatedOn
+    strSQL+= GlobalVars.gf_AppendSQLInsertString(GlobalVars.MakeUSDATE(DateTime.UtcNow), "Date", GlobalVars.gs_DataProvider); // CreatedOn
 }
 if (Convert.ToDouble(GlobalVars.Version)>=12)
 {
@@ -884,7 +884,7 @@ return returnvalue;
                     else
                         dblStopTime = -1;
                 }
-                if (dblStopTime < dblStartTime)
+                if (dblStopTime > -1 && dblStopTime < dblStartTime)
                 {
                     BQSDKException Ex = new BQSDKException("Stop Time should be greater than Start Time");
                     Ex.Code = 1011;
@@ -984,17 +984,15 @@ return returnvalue;
                     if (filter.StartsWith(",")) filter = filter.Substring(1);
 
                     string strSQL = "UPDATE TimeEntry SET " + filter;
-                    return GlobalVars.ExecuteNonQuery(strSQL);
+                    int returnvalue = GlobalVars.ExecuteNonQuery(strSQL);
+                    TimeEntry.IsDirtyReset();
+                    return returnvalue;
                 }
                 catch
                 {
                     BQSDKException Ex = new BQSDKException(GlobalVars.gs_ErrMessage);
                     Ex.Code = 1010;
                     throw Ex;
-                }
-                finally
-                {
-                    TimeEntry.IsDirtyReset();
                 }
           
         }

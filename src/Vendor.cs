@@ -541,6 +541,7 @@ namespace BillQuickSDK2012
 
         internal void IsDirtyReset()
         {
+            if (IsDirtyArray == null) return;
             for (int i = 0; i <= IsDirtyArray.GetUpperBound(0); i++)
             {
                 IsDirtyArray[i] = false;
