@@ -155,6 +155,14 @@ namespace BillQuickSDK2012.Tests
             Assert.Equal("Springfield", acme.ClientCity);
             Assert.Equal(ClientDataTable.ClientStatus.Inactive, acme.Status);
 
+            // An update that the data file refuses keeps its edits for the retry.
+            acme.ClientCity = "Shelbyville";
+            Exec("CREATE TRIGGER Refuse BEFORE UPDATE ON Client BEGIN SELECT RAISE(ABORT, 'locked'); END");
+            Assert.ThrowsAny<Exception>(() => clients.UpdateClient(acme, acme.LastUpdated.Value));
+            Exec("DROP TRIGGER Refuse");
+            clients.UpdateClient(acme, acme.LastUpdated.Value);
+            Assert.Equal("Shelbyville", clients.GetClient("ACME", "ACME", "", "", 0)[0].ClientCity);
+
             Assert.Equal(1, clients.DeleteClient("ACME"));
             Assert.Equal(2, clients.GetClient(0).Length);
         }

@@ -34,6 +34,15 @@ namespace BillQuickSDK2012.Tests
             air = expenses.GetExpense("ExpID = 'TRV:AIR'", "", 0)[0];
             Assert.Equal(30, air.ExpCost);
 
+            // An update that the data file refuses keeps its edits for the retry.
+            air.ExpCost = 35;
+            Exec("CREATE TRIGGER Refuse BEFORE UPDATE ON Expense BEGIN SELECT RAISE(ABORT, 'locked'); END");
+            Assert.ThrowsAny<Exception>(() => expenses.UpdateExpense(air, air.LastUpdated.Value));
+            Exec("DROP TRIGGER Refuse");
+            expenses.UpdateExpense(air, air.LastUpdated.Value);
+            air = expenses.GetExpense("ExpID = 'TRV:AIR'", "", 0)[0];
+            Assert.Equal(35, air.ExpCost);
+
             air.ExpSub = "RAIL";
             expenses.UpdateExpense(air, air.LastUpdated.Value);
             Assert.Equal("RAIL", expenses.GetExpense("ExpID = 'TRV:RAIL'", "", 0)[0].ExpSub);
@@ -108,6 +117,31 @@ namespace BillQuickSDK2012.Tests
 
             Assert.Equal(1, log.DeleteExpenseEntry(first.ELID));
             Assert.Equal(2, log.GetExpenseEntry(0).Length);
+        }
+
+        [Fact]
+        public void ExpenseEntryUpdateWritesOnlyTheFieldsSet()
+        {
+            Connect();
+            AddLookups();
+            ExpenseLog log = new ExpenseLog();
+            ExpenseLogDataTable taxed = NewEntry("P1:", "TRV:", new DateTime(2024, 3, 5));
+            taxed.ELMemo = "Receipt";
+            taxed.ELTax1 = 5;
+            taxed.CurrencyMultiplier = 2;
+            log.AddExpenseEntry(taxed);
+
+            ExpenseLogDataTable costOnly = new ExpenseLogDataTable();
+            costOnly.ELID = taxed.ELID;
+            costOnly.EmployeeID = "ANN";
+            costOnly.ProjectID = "P1:";
+            costOnly.ExpenseID = "TRV:";
+            costOnly.ELCost = 50;
+            Assert.Equal(1, log.UpdateExpenseEntry(costOnly, log.GetExpenseEntry(0)[0].LastUpdated.Value));
+            Func<string, double> stored = column => Convert.ToDouble(Scalar("SELECT " + column + " FROM ExpenseLog"));
+            Assert.Equal(-1, stored("ELMemoFlag"));
+            Assert.Equal(-1, stored("ELTaxFlag"));
+            Assert.Equal(100, stored("ELCostForeign"));
         }
 
         [Fact]

@@ -85,6 +85,8 @@ namespace BillQuickSDK2012.Tests
             payments.AddNewPaymentEntry(NewPayment("1001", "P1:", 300, PaymentDataTable.PaymentType.Cash));
             Assert.Equal("Paid", invoices.IsInvoiceFullyPaid("1001"));
             Assert.Equal("Invoice does not exist", invoices.IsInvoiceFullyPaid("9999"));
+            Exec("ALTER TABLE TransactionTable DROP COLUMN TransactionPayAmtApplied");
+            Assert.ThrowsAny<Exception>(() => invoices.IsInvoiceFullyPaid("1001"));
             Assert.Equal(1011, Code(() => invoices.DeleteInvoice("1001")));
         }
 
@@ -147,6 +149,7 @@ namespace BillQuickSDK2012.Tests
             Payment payments = new Payment();
             Assert.Equal(1011, Code(() => payments.AddNewPaymentEntry(NewPayment("1001", "NOPE:", 10, PaymentDataTable.PaymentType.Cash))));
             Assert.Equal(1011, Code(() => payments.AddNewPaymentEntry(NewPayment("", "P1:", 10, PaymentDataTable.PaymentType.Cash))));
+            Assert.Equal(1011, Code(() => payments.AddNewPaymentEntry(NewPayment(null, "P1:", 10, PaymentDataTable.PaymentType.Cash))));
             Assert.Equal(1011, Code(() => payments.AddNewPaymentEntry(NewPayment("1001", "P1:", 0, PaymentDataTable.PaymentType.Cash))));
             PaymentDataTable noDate = NewPayment("1001", "P1:", 10, PaymentDataTable.PaymentType.Cash);
             noDate.PayDate = null;

@@ -113,6 +113,17 @@ namespace BillQuickSDK2012.Tests
             later = Read(timed.TEID);
             later.StopTime = "9:00 AM";
             Assert.Equal(1011, Code(() => entries.UpdateTimeEntry(later, later.LastUpdated.Value)));
+
+            // A start time with no stop time is not checked against one.
+            TimeEntryDataTable startOnly = NewEntry("ANN", "P1:", DateTime.Today, 2);
+            startOnly.StartTime = "8:00 AM";
+            Assert.Equal(1, entries.AddTimeEntry(startOnly));
+            TimeEntryDataTable moved = new TimeEntryDataTable();
+            moved.TEID = startOnly.TEID;
+            moved.EmployeeID = "ANN";
+            moved.StartTime = "8:30 AM";
+            Assert.Equal(1, entries.UpdateTimeEntry(moved, Read(startOnly.TEID).LastUpdated.Value));
+            Assert.Equal("08:30 AM", Read(startOnly.TEID).StartTime);
         }
 
         [Fact]
