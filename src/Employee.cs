@@ -264,16 +264,16 @@ namespace BillQuickSDK2012
 		{
 			if (!GlobalVars.gb_AllowConnect)
 			{
-				BQSDKException bqsdkException1 = new BQSDKException("Connection not established");
-				bqsdkException1.Code = 1004;
-				throw bqsdkException1;
+				BQSDKException bqsdkException = new BQSDKException("Connection not established");
+				bqsdkException.Code = 1004;
+				throw bqsdkException;
 			}
 
 			if (EmpData.EmployeeID == "" || EmpData.EmployeeID == null)
 			{
-				BQSDKException bqsdkException2 = new BQSDKException("EmployeeID is required field");
-				bqsdkException2.Code = 1011;
-				throw bqsdkException2;
+				BQSDKException bqsdkException = new BQSDKException("EmployeeID is required field");
+				bqsdkException.Code = 1011;
+				throw bqsdkException;
 			}
 			if (Convert.ToDouble(GlobalVars.Version) >= 12)
 			{
@@ -292,15 +292,15 @@ namespace BillQuickSDK2012
 			{
 				if (EmpData.EmpFName == "" || EmpData.EmpFName == null)
 				{
-					BQSDKException bqsdkException3 = new BQSDKException("Employee First Name is required field");
-					bqsdkException3.Code = 1011;
-					throw bqsdkException3;
+					BQSDKException bqsdkException = new BQSDKException("Employee First Name is required field");
+					bqsdkException.Code = 1011;
+					throw bqsdkException;
 				}
 				if (EmpData.EmpLName == "" || EmpData.EmpLName == null)
 				{
-					BQSDKException bqsdkException4 = new BQSDKException("Employee Last Name is required field");
-					bqsdkException4.Code = 1011;
-					throw bqsdkException4;
+					BQSDKException bqsdkException = new BQSDKException("Employee Last Name is required field");
+					bqsdkException.Code = 1011;
+					throw bqsdkException;
 				}
 			}
 
@@ -310,9 +310,9 @@ namespace BillQuickSDK2012
 				{
 					if (EmpData.EmpBillRate <= 0)
 					{
-						BQSDKException bqsdkException5 = new BQSDKException("Employee Bill Rate is required field and must be greater than 0");
-						bqsdkException5.Code = 1013;
-						throw bqsdkException5;
+						BQSDKException bqsdkException = new BQSDKException("Employee Bill Rate is required field and must be greater than 0");
+						bqsdkException.Code = 1013;
+						throw bqsdkException;
 					}
 				}
 			}
@@ -321,9 +321,9 @@ namespace BillQuickSDK2012
             {
                 if ((GlobalVars.IsVendor == "-1") && (!EmpData.IsDirty(EmployeeDataTable.IsDirtyenum.empBillRate)))
                 {
-                    BQSDKException bqsdkException5 = new BQSDKException("Employee Bill Rate is required field");
-                    bqsdkException5.Code = 1013;
-                    throw bqsdkException5;
+                    BQSDKException bqsdkException = new BQSDKException("Employee Bill Rate is required field");
+                    bqsdkException.Code = 1013;
+                    throw bqsdkException;
                 }
             }
 
@@ -333,9 +333,9 @@ namespace BillQuickSDK2012
 				{
 					if (EmpData.EmpPayRate <= 0)
 					{
-						BQSDKException bqsdkException6 = new BQSDKException("Employee Pay Rate is required field and must be greater than 0");
-						bqsdkException6.Code = 1013;
-						throw bqsdkException6;
+						BQSDKException bqsdkException = new BQSDKException("Employee Pay Rate is required field and must be greater than 0");
+						bqsdkException.Code = 1013;
+						throw bqsdkException;
 					}
 				}
 			}
@@ -344,9 +344,9 @@ namespace BillQuickSDK2012
             {
                 if ((GlobalVars.IsVendor == "-1") && (!EmpData.IsDirty(EmployeeDataTable.IsDirtyenum.empPayRate)))
                 {
-                    BQSDKException bqsdkException6 = new BQSDKException("Employee Pay Rate is required field");
-                    bqsdkException6.Code = 1013;
-                    throw bqsdkException6;
+                    BQSDKException bqsdkException = new BQSDKException("Employee Pay Rate is required field");
+                    bqsdkException.Code = 1013;
+                    throw bqsdkException;
                 }
             }
 
@@ -368,9 +368,9 @@ namespace BillQuickSDK2012
 
 			if (GlobalVars.IDExists("Employee", "EmployeeID", EmpData.EmployeeID) > 0)
 			{
-				BQSDKException bqsdkException7 = new BQSDKException("EmployeeID already exist.");
-				bqsdkException7.Code = 1011;
-				throw bqsdkException7;
+				BQSDKException bqsdkException = new BQSDKException("EmployeeID already exist.");
+				bqsdkException.Code = 1011;
+				throw bqsdkException;
 			}
 			if (!EmpData.IsDirty(EmployeeDataTable.IsDirtyenum.empOTBillRate))
 			{
@@ -531,15 +531,15 @@ namespace BillQuickSDK2012
 		{
 			if (EmpData.EmployeeID=="" || EmpData.EmployeeID==null)
 			{
-				BQSDKException bqsdkException1 = new BQSDKException("EmployeeID is required field");
-				bqsdkException1.Code = 1011;
-				throw bqsdkException1;
+				BQSDKException bqsdkException = new BQSDKException("EmployeeID is required field");
+				bqsdkException.Code = 1011;
+				throw bqsdkException;
 			}
 			if ( GlobalVars.IDExists("Employee", "EmployeeID", EmpData.EmployeeID) <= 0 )
 			{
-				BQSDKException bqsdkException2 = new BQSDKException("EmployeeID " + EmpData.EmployeeID + " does not exist. Please provide a valid EmployeeID");
-				bqsdkException2.Code = 1012;
-				throw bqsdkException2;
+				BQSDKException bqsdkException = new BQSDKException("EmployeeID " + EmpData.EmployeeID + " does not exist. Please provide a valid EmployeeID");
+				bqsdkException.Code = 1012;
+				throw bqsdkException;
 			}
 
 			if (Convert.ToDouble(GlobalVars.Version) >= 12)
@@ -564,18 +564,18 @@ namespace BillQuickSDK2012
 				{
 					if (EmpData.EmpFName == "" || EmpData.EmpFName == null)
 					{
-						BQSDKException bqsdkException3 = new BQSDKException("Employee First Name is required field");
-						bqsdkException3.Code = 1011;
-						throw bqsdkException3;
+						BQSDKException bqsdkException = new BQSDKException("Employee First Name is required field");
+						bqsdkException.Code = 1011;
+						throw bqsdkException;
 					}
 				}
                 if ((EmpData.IsDirty(EmployeeDataTable.IsDirtyenum.empLName)))
                 {
                     if (EmpData.EmpLName == "" || EmpData.EmpLName == null)
                     {
-                        BQSDKException bqsdkException4 = new BQSDKException("Employee Last Name is required field");
-                        bqsdkException4.Code = 1011;
-                        throw bqsdkException4;
+                        BQSDKException bqsdkException = new BQSDKException("Employee Last Name is required field");
+                        bqsdkException.Code = 1011;
+                        throw bqsdkException;
                     }
                 }
 			}
@@ -586,9 +586,9 @@ namespace BillQuickSDK2012
 				{
 					if (EmpData.EmpBillRate <= 0)
 					{
-						BQSDKException bqsdkException5 = new BQSDKException("Employee Bill Rate is required field and must be greater then zero");
-						bqsdkException5.Code = 1013;
-						throw bqsdkException5;
+						BQSDKException bqsdkException = new BQSDKException("Employee Bill Rate is required field and must be greater then zero");
+						bqsdkException.Code = 1013;
+						throw bqsdkException;
 					}
 				}
 			}
@@ -599,18 +599,18 @@ namespace BillQuickSDK2012
 				{
 					if (EmpData.EmpPayRate <= 0)
 					{
-						BQSDKException bqsdkException6 = new BQSDKException("Employee Pay Rate is required field and must be greater then zero");
-						bqsdkException6.Code = 1013;
-						throw bqsdkException6;
+						BQSDKException bqsdkException = new BQSDKException("Employee Pay Rate is required field and must be greater then zero");
+						bqsdkException.Code = 1013;
+						throw bqsdkException;
 					}
 				}
 			}
 
 			if (!GlobalVars.gf_CheckLastUpdate("Employee", EmpData.EmployeeID, LastUpdated))
 			{
-				BQSDKException bqsdkException7 = new BQSDKException("The data for the EmployeeID (" + EmpData.EmployeeID + ") has been modified since the last time the data was retrieved by you.");
-				bqsdkException7.Code = 1015;
-				throw bqsdkException7;
+				BQSDKException bqsdkException = new BQSDKException("The data for the EmployeeID (" + EmpData.EmployeeID + ") has been modified since the last time the data was retrieved by you.");
+				bqsdkException.Code = 1015;
+				throw bqsdkException;
 			}
 
 			if (Convert.ToDouble(GlobalVars.Version) >= 13)
@@ -629,9 +629,9 @@ namespace BillQuickSDK2012
 
 			if (!GlobalVars.gb_AllowConnect)
 			{
-				BQSDKException bqsdkException8 = new BQSDKException("Connection not established");
-				bqsdkException8.Code = 1004;
-				throw bqsdkException8;
+				BQSDKException bqsdkException = new BQSDKException("Connection not established");
+				bqsdkException.Code = 1004;
+				throw bqsdkException;
 			}
 			
 			try
@@ -757,17 +757,17 @@ namespace BillQuickSDK2012
 		{
 			if (! GlobalVars.gb_AllowConnect)
 			{
-				BQSDKException bqsdkException1 = new BQSDKException("Connection not established");
-				bqsdkException1.Code = 1004;
-				throw bqsdkException1;
+				BQSDKException bqsdkException = new BQSDKException("Connection not established");
+				bqsdkException.Code = 1004;
+				throw bqsdkException;
 			}
 
 			string strReturn = CanDeleteEmp(GlobalVars.gf_CleanString(EmployeeID));
 			if (strReturn != "" )
 			{
-				BQSDKException bqsdkException2 = new BQSDKException(strReturn);
-				bqsdkException2.Code = 1013;
-				throw bqsdkException2;
+				BQSDKException bqsdkException = new BQSDKException(strReturn);
+				bqsdkException.Code = 1013;
+				throw bqsdkException;
 			}
 		
 			try
