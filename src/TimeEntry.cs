@@ -651,10 +651,10 @@ return returnvalue;
         private double ff_RedoHours(double hours)
         {
             double returnhours;
-            object painting;
-            double chips;
-            int painting_chip;
-            double chips_set;
+            double fraction;
+            double hundredths;
+            int increments;
+            double incrhundredths;
             double thishours = hours;
             /* fdbl_TImeIncr: Value is BillQuick! SETTINGS MANAGER >> CONTROL >> Set Hours Saved Increments  fp_Settings( "FRMTIMECARD", "TIMEINCR" ) */
             fp_TimeIncr();
@@ -673,23 +673,23 @@ return returnvalue;
             else
             {
                 returnhours = Math.Truncate(hours);
-                painting = hours - Math.Truncate(hours);
-                painting = Math.Round(Convert.ToDouble(painting), 2);
-                chips_set = 100 * fdbl_TimeIncr;
-                chips = Math.Round(100 * Convert.ToDouble(painting));
-                painting_chip = Convert.ToInt16(Math.Truncate(chips / chips_set));
-                chips = Convert.ToUInt16(chips % chips_set);
+                fraction = hours - Math.Truncate(hours);
+                fraction = Math.Round(fraction, 2);
+                incrhundredths = 100 * fdbl_TimeIncr;
+                hundredths = Math.Round(100 * fraction);
+                increments = Convert.ToInt16(Math.Truncate(hundredths / incrhundredths));
+                hundredths = Convert.ToUInt16(hundredths % incrhundredths);
                 /* Check for even match */
-                if (chips == 0)
+                if (hundredths == 0)
                 {
                     // Its a perfect match
-                    painting = painting_chip * fdbl_TimeIncr;
+                    fraction = increments * fdbl_TimeIncr;
                 }
                 else
                 {
-                    painting = (painting_chip + 1) * fdbl_TimeIncr;
+                    fraction = (increments + 1) * fdbl_TimeIncr;
                 }
-                returnhours = (double)returnhours + (double)painting;
+                returnhours = returnhours + fraction;
             }
             flv_AHours = thishours;
 
