@@ -447,23 +447,23 @@ namespace BillQuickSDK2012
                         }
                     }
                 }
-                int dblStartTime = 0;
-                int dblStopTime = 0;
+                int intStartTime = 0;
+                int intStopTime = 0;
                 double dblAHours = 0;
 
                 if (TimeEntry.StartTime != null && TimeEntry.StartTime != "")
                 {
-                    dblStartTime = GlobalVars.convertTimeStringToInt(TimeEntry.StartTime);
+                    intStartTime = GlobalVars.convertTimeStringToInt(TimeEntry.StartTime);
                 }
                 else
-                    dblStartTime = -1;
+                    intStartTime = -1;
                 if (TimeEntry.StopTime != null && TimeEntry.StopTime != "")
                 {
-                    dblStopTime = GlobalVars.convertTimeStringToInt(TimeEntry.StopTime);
+                    intStopTime = GlobalVars.convertTimeStringToInt(TimeEntry.StopTime);
                 }
                 else
-                    dblStopTime = -1;
-                if (dblStopTime > -1 && dblStopTime < dblStartTime)
+                    intStopTime = -1;
+                if (intStopTime > -1 && intStopTime < intStartTime)
                 {
                     BQSDKException Ex = new BQSDKException("Stop Time should be greater than Start Time");
                     Ex.Code = 1011;
@@ -471,9 +471,9 @@ namespace BillQuickSDK2012
                 }
                 if (TimeEntry.Hours == 0)
                 {
-                    if (dblStartTime >= 0 && dblStopTime > 0)
+                    if (intStartTime >= 0 && intStopTime > 0)
                     {
-                        dblAHours = (dblStopTime - dblStartTime) / 60.0;
+                        dblAHours = (intStopTime - intStartTime) / 60.0;
                         TimeEntry.Hours = dblAHours;
                     }
                 }
@@ -593,20 +593,20 @@ if (Convert.ToDouble(GlobalVars.Version) >= 13)
                 strSQL+= GlobalVars.gf_AppendSQLInsertString(GlobalVars.MakeUSDATE(DateTime.UtcNow), "Date", GlobalVars.gs_DataProvider);
                 strSQL+=",";
                 strSQL+= GlobalVars.gf_AppendSQLInsertString(TimeEntry.ShowMemoOnInvoice.ToString(), "number", GlobalVars.gs_DataProvider);
-                if (dblStartTime > -1)
+                if (intStartTime > -1)
                 {
                     strSQL += ",";
-                    strSQL += GlobalVars.gf_AppendSQLInsertString(dblStartTime.ToString(), "number", GlobalVars.gs_DataProvider);
+                    strSQL += GlobalVars.gf_AppendSQLInsertString(intStartTime.ToString(), "number", GlobalVars.gs_DataProvider);
                 }
                 else
                 {
                     strSQL += ",";
                     strSQL += GlobalVars.gf_AppendSQLInsertString("", "number", GlobalVars.gs_DataProvider);
                 }
-                if (dblStopTime > -1)
+                if (intStopTime > -1)
                 {
                     strSQL += ",";
-                    strSQL += GlobalVars.gf_AppendSQLInsertString(dblStopTime.ToString(), "number", GlobalVars.gs_DataProvider);
+                    strSQL += GlobalVars.gf_AppendSQLInsertString(intStopTime.ToString(), "number", GlobalVars.gs_DataProvider);
                 }
                 else
                 {
@@ -866,25 +866,25 @@ return returnvalue;
                     }
                 }
 
-                int dblStartTime = 0;
-                int dblStopTime = 0;
+                int intStartTime = 0;
+                int intStopTime = 0;
                 if (TimeEntry.IsDirty(TimeEntryDataTable.IsDirtyenum.startTime) || TimeEntry.IsDirty(TimeEntryDataTable.IsDirtyenum.stopTime))
                 {
                     if (TimeEntry.StartTime != null && TimeEntry.StartTime != string.Empty)
                     {
-                        dblStartTime = GlobalVars.convertTimeStringToInt(TimeEntry.StartTime);
+                        intStartTime = GlobalVars.convertTimeStringToInt(TimeEntry.StartTime);
                     }
                     else
-                        dblStartTime = -1;
+                        intStartTime = -1;
 
                     if (TimeEntry.StopTime != null && TimeEntry.StopTime != string.Empty)
                     {
-                        dblStopTime = GlobalVars.convertTimeStringToInt(TimeEntry.StopTime);
+                        intStopTime = GlobalVars.convertTimeStringToInt(TimeEntry.StopTime);
                     }
                     else
-                        dblStopTime = -1;
+                        intStopTime = -1;
                 }
-                if (dblStopTime > -1 && dblStopTime < dblStartTime)
+                if (intStopTime > -1 && intStopTime < intStartTime)
                 {
                     BQSDKException Ex = new BQSDKException("Stop Time should be greater than Start Time");
                     Ex.Code = 1011;
@@ -893,97 +893,97 @@ return returnvalue;
                 try
                 {
 
-                    string filter = "";
+                    string strSET = "";
 
 
                     if (TimeEntry.IsDirty(TimeEntryDataTable.IsDirtyenum.teID))
-                        filter += GlobalVars.gf_AppendSQLUpdateString("TEID", TimeEntry.TEID.ToString(), "guid", GlobalVars.gs_DataProvider);
+                        strSET += GlobalVars.gf_AppendSQLUpdateString("TEID", TimeEntry.TEID.ToString(), "guid", GlobalVars.gs_DataProvider);
                     
                     if (TimeEntry.IsDirty(TimeEntryDataTable.IsDirtyenum.employeeID))
-                    filter += "," + GlobalVars.gf_AppendSQLUpdateString("EmployeeID", TimeEntry.EmployeeID, "", GlobalVars.gs_DataProvider);
+                    strSET += "," + GlobalVars.gf_AppendSQLUpdateString("EmployeeID", TimeEntry.EmployeeID, "", GlobalVars.gs_DataProvider);
                     
                     if (TimeEntry.IsDirty(TimeEntryDataTable.IsDirtyenum.projectID))
-                    filter += "," + GlobalVars.gf_AppendSQLUpdateString("ProjectID", TimeEntry.ProjectID, "", GlobalVars.gs_DataProvider);
+                    strSET += "," + GlobalVars.gf_AppendSQLUpdateString("ProjectID", TimeEntry.ProjectID, "", GlobalVars.gs_DataProvider);
                     
                     if (TimeEntry.IsDirty(TimeEntryDataTable.IsDirtyenum.projectName))
-                    filter += "," + GlobalVars.gf_AppendSQLUpdateString("ProjectName", TimeEntry.ProjectName, "", GlobalVars.gs_DataProvider);
+                    strSET += "," + GlobalVars.gf_AppendSQLUpdateString("ProjectName", TimeEntry.ProjectName, "", GlobalVars.gs_DataProvider);
                     
                     if (TimeEntry.IsDirty(TimeEntryDataTable.IsDirtyenum.activityID))
-                    filter += "," + GlobalVars.gf_AppendSQLUpdateString("ActivityID", TimeEntry.ActivityID, "", GlobalVars.gs_DataProvider);
+                    strSET += "," + GlobalVars.gf_AppendSQLUpdateString("ActivityID", TimeEntry.ActivityID, "", GlobalVars.gs_DataProvider);
                     
                     if (TimeEntry.IsDirty(TimeEntryDataTable.IsDirtyenum.tEHours))
                     {
                         TimeEntry.TEHours = ff_RedoHours(TimeEntry.TEHours);
-                        filter += "," + GlobalVars.gf_AppendSQLUpdateString("TEHours", TimeEntry.TEHours.ToString(), "number", GlobalVars.gs_DataProvider);
+                        strSET += "," + GlobalVars.gf_AppendSQLUpdateString("TEHours", TimeEntry.TEHours.ToString(), "number", GlobalVars.gs_DataProvider);
                     }
                     if (TimeEntry.IsDirty(TimeEntryDataTable.IsDirtyenum.tEDescription))
-                        filter += "," + GlobalVars.gf_AppendSQLUpdateString("TEDescription", TimeEntry.TEDescription, "", GlobalVars.gs_DataProvider);
+                        strSET += "," + GlobalVars.gf_AppendSQLUpdateString("TEDescription", TimeEntry.TEDescription, "", GlobalVars.gs_DataProvider);
                     if (TimeEntry.IsDirty(TimeEntryDataTable.IsDirtyenum.tEDate))
-                        filter += "," + GlobalVars.gf_AppendSQLUpdateString("TEDate", GlobalVars.MakeUSDATE(TimeEntry.TEDate.ToString()), "Date", GlobalVars.gs_DataProvider);
+                        strSET += "," + GlobalVars.gf_AppendSQLUpdateString("TEDate", GlobalVars.MakeUSDATE(TimeEntry.TEDate.ToString()), "Date", GlobalVars.gs_DataProvider);
                     if (TimeEntry.IsDirty(TimeEntryDataTable.IsDirtyenum.tEBill))
-                        filter += "," + GlobalVars.gf_AppendSQLUpdateString("TEBill", TimeEntry.TEBill.ToString(), "number", GlobalVars.gs_DataProvider);
+                        strSET += "," + GlobalVars.gf_AppendSQLUpdateString("TEBill", TimeEntry.TEBill.ToString(), "number", GlobalVars.gs_DataProvider);
                     if (TimeEntry.IsDirty(TimeEntryDataTable.IsDirtyenum.tEBillRate))
-                        filter += "," + GlobalVars.gf_AppendSQLUpdateString("TEBillRate", TimeEntry.TEBillRate.ToString(), "number", GlobalVars.gs_DataProvider);
+                        strSET += "," + GlobalVars.gf_AppendSQLUpdateString("TEBillRate", TimeEntry.TEBillRate.ToString(), "number", GlobalVars.gs_DataProvider);
 
                     if (TimeEntry.IsDirty(TimeEntryDataTable.IsDirtyenum.tEBillStatus))
-                        filter += "," + GlobalVars.gf_AppendSQLUpdateString("TEBillStatus", TimeEntry.TEBillStatus.ToString(), "", GlobalVars.gs_DataProvider);
+                        strSET += "," + GlobalVars.gf_AppendSQLUpdateString("TEBillStatus", TimeEntry.TEBillStatus.ToString(), "", GlobalVars.gs_DataProvider);
                     if (TimeEntry.IsDirty(TimeEntryDataTable.IsDirtyenum.tEMemo))
-                        filter += "," + GlobalVars.gf_AppendSQLUpdateString("TEMemo", TimeEntry.TEMemo, "", GlobalVars.gs_DataProvider);
+                        strSET += "," + GlobalVars.gf_AppendSQLUpdateString("TEMemo", TimeEntry.TEMemo, "", GlobalVars.gs_DataProvider);
                     if (TimeEntry.IsDirty(TimeEntryDataTable.IsDirtyenum.tECostRate))
-                        filter += "," + GlobalVars.gf_AppendSQLUpdateString("TECostRate", TimeEntry.TECostRate.ToString(), "Number", GlobalVars.gs_DataProvider);
+                        strSET += "," + GlobalVars.gf_AppendSQLUpdateString("TECostRate", TimeEntry.TECostRate.ToString(), "Number", GlobalVars.gs_DataProvider);
                     if (TimeEntry.IsDirty(TimeEntryDataTable.IsDirtyenum.tEPosted))
-                        filter += "," + GlobalVars.gf_AppendSQLUpdateString("TEPosted", TimeEntry.TEPosted.ToString(), "number", GlobalVars.gs_DataProvider);
+                        strSET += "," + GlobalVars.gf_AppendSQLUpdateString("TEPosted", TimeEntry.TEPosted.ToString(), "number", GlobalVars.gs_DataProvider);
                     if (TimeEntry.IsDirty(TimeEntryDataTable.IsDirtyenum.aHours))
                     {
                         TimeEntry.Hours = ff_RedoHours(TimeEntry.Hours);
-                        filter += "," + GlobalVars.gf_AppendSQLUpdateString("aHours", TimeEntry.Hours.ToString(), "number", GlobalVars.gs_DataProvider);
+                        strSET += "," + GlobalVars.gf_AppendSQLUpdateString("aHours", TimeEntry.Hours.ToString(), "number", GlobalVars.gs_DataProvider);
                     }
 
                     string SQL = "Select issub from Employee where EmployeeID=" + GlobalVars.gf_AppendSQLInsertString(TimeEntry.EmployeeID, "", GlobalVars.gs_DataProvider);
                     string RetVal = GlobalVars.gf_ExecuteQueryScalar(SQL);
-                    filter += "," + GlobalVars.gf_AppendSQLUpdateString("isSub", RetVal, "number", GlobalVars.gs_DataProvider);
+                    strSET += "," + GlobalVars.gf_AppendSQLUpdateString("isSub", RetVal, "number", GlobalVars.gs_DataProvider);
 
                     if (TimeEntry.IsDirty(TimeEntryDataTable.IsDirtyenum.approvedBy))
-                        filter += "," + GlobalVars.gf_AppendSQLUpdateString("ApprovedBy", TimeEntry.ApprovedBy, "", GlobalVars.gs_DataProvider);
+                        strSET += "," + GlobalVars.gf_AppendSQLUpdateString("ApprovedBy", TimeEntry.ApprovedBy, "", GlobalVars.gs_DataProvider);
                     if (TimeEntry.IsDirty(TimeEntryDataTable.IsDirtyenum.approvalStatus))
-                        filter += "," + GlobalVars.gf_AppendSQLUpdateString("ApprovalStatus", TimeEntry.ApprovalStatus.GetHashCode().ToString(), "number", GlobalVars.gs_DataProvider);
+                        strSET += "," + GlobalVars.gf_AppendSQLUpdateString("ApprovalStatus", TimeEntry.ApprovalStatus.GetHashCode().ToString(), "number", GlobalVars.gs_DataProvider);
                     //This gets placed regardless of whether dirty or not because it is used for security checking when updating the time entry.
-                    filter += "," + GlobalVars.gf_AppendSQLUpdateString("LastUpdated", GlobalVars.MakeUSDATE(DateTime.UtcNow.ToString()), "date", GlobalVars.gs_DataProvider);
+                    strSET += "," + GlobalVars.gf_AppendSQLUpdateString("LastUpdated", GlobalVars.MakeUSDATE(DateTime.UtcNow.ToString()), "date", GlobalVars.gs_DataProvider);
 
 
                     if (TimeEntry.IsDirty(TimeEntryDataTable.IsDirtyenum.showMemoOnInvoice))
-                        filter += "," + GlobalVars.gf_AppendSQLUpdateString("ShowMemoOnInvoice", TimeEntry.ShowMemoOnInvoice.ToString(), "number", GlobalVars.gs_DataProvider);
+                        strSET += "," + GlobalVars.gf_AppendSQLUpdateString("ShowMemoOnInvoice", TimeEntry.ShowMemoOnInvoice.ToString(), "number", GlobalVars.gs_DataProvider);
                     if (TimeEntry.IsDirty(TimeEntryDataTable.IsDirtyenum.startTime))
                     {
-                        if (dblStartTime > -1)
-                            filter += "," + GlobalVars.gf_AppendSQLUpdateString("StartTime", dblStartTime.ToString(), "number", GlobalVars.gs_DataProvider);
+                        if (intStartTime > -1)
+                            strSET += "," + GlobalVars.gf_AppendSQLUpdateString("StartTime", intStartTime.ToString(), "number", GlobalVars.gs_DataProvider);
                         else
-                            filter += "," + GlobalVars.gf_AppendSQLUpdateString("StartTime", "", "number", GlobalVars.gs_DataProvider);
+                            strSET += "," + GlobalVars.gf_AppendSQLUpdateString("StartTime", "", "number", GlobalVars.gs_DataProvider);
                     }
                     if (TimeEntry.IsDirty(TimeEntryDataTable.IsDirtyenum.stopTime))
                     {
-                        if (dblStopTime > -1)
-                            filter += "," + GlobalVars.gf_AppendSQLUpdateString("StopTime", dblStopTime.ToString(), "number", GlobalVars.gs_DataProvider);
+                        if (intStopTime > -1)
+                            strSET += "," + GlobalVars.gf_AppendSQLUpdateString("StopTime", intStopTime.ToString(), "number", GlobalVars.gs_DataProvider);
                         else
-                            filter += "," + GlobalVars.gf_AppendSQLUpdateString("StopTime", "", "number", GlobalVars.gs_DataProvider);
+                            strSET += "," + GlobalVars.gf_AppendSQLUpdateString("StopTime", "", "number", GlobalVars.gs_DataProvider);
                     }
                     if (Convert.ToDouble(GlobalVars.Version) >= 12)
                     {
                         if (TimeEntry.IsDirty(TimeEntryDataTable.IsDirtyenum.classification))
-                            filter += "," + GlobalVars.gf_AppendSQLUpdateString("Classification", TimeEntry.Classification, "", GlobalVars.gs_DataProvider);
+                            strSET += "," + GlobalVars.gf_AppendSQLUpdateString("Classification", TimeEntry.Classification, "", GlobalVars.gs_DataProvider);
                     }
                     if (Convert.ToDouble(GlobalVars.Version) >= 13)
                     {
                         if (TimeEntry.IsDirty(TimeEntryDataTable.IsDirtyenum.incomeAccountID))
-                            filter += "," + GlobalVars.gf_AppendSQLUpdateString("IncomeAccountID", TimeEntry.IncomeAccountID, "", GlobalVars.gs_DataProvider);
+                            strSET += "," + GlobalVars.gf_AppendSQLUpdateString("IncomeAccountID", TimeEntry.IncomeAccountID, "", GlobalVars.gs_DataProvider);
                         if (TimeEntry.IsDirty(TimeEntryDataTable.IsDirtyenum.expenseAccountID))
-                            filter += "," + GlobalVars.gf_AppendSQLUpdateString("ExpenseAccountID", TimeEntry.ExpenseAccountID, "", GlobalVars.gs_DataProvider);
+                            strSET += "," + GlobalVars.gf_AppendSQLUpdateString("ExpenseAccountID", TimeEntry.ExpenseAccountID, "", GlobalVars.gs_DataProvider);
                     }
-                    filter += " WHERE TEID=" + GlobalVars.gf_AppendSQLInsertString(TimeEntry.TEID.ToString(), "Guid", GlobalVars.gs_DataProvider);
+                    strSET += " WHERE TEID=" + GlobalVars.gf_AppendSQLInsertString(TimeEntry.TEID.ToString(), "Guid", GlobalVars.gs_DataProvider);
 
-                    if (filter.StartsWith(",")) filter = filter.Substring(1);
+                    if (strSET.StartsWith(",")) strSET = strSET.Substring(1);
 
-                    string strSQL = "UPDATE TimeEntry SET " + filter;
+                    string strSQL = "UPDATE TimeEntry SET " + strSET;
                     int returnvalue = GlobalVars.ExecuteNonQuery(strSQL);
                     TimeEntry.IsDirtyReset();
                     return returnvalue;
