@@ -9,12 +9,12 @@ namespace BillQuickSDK2012
 	{
 		public int GetTotalPages()
 		{
-			int i = (int)GlobalVars.NoOfRows("Client", "");
+			int i = GlobalVars.NoOfRows("Client", "");
 			return i;
 		}
 		public int GetTotalPages(string sFilter)
 		{
-			int i = (int)GlobalVars.NoOfRows("Client", sFilter);
+			int i = GlobalVars.NoOfRows("Client", sFilter);
 			return i;
 		}
 		private DataTable GetClient(string strSQL, int PageNo)
@@ -394,7 +394,7 @@ namespace BillQuickSDK2012
 			if (strCanDelete != "")
 			{
 				BQSDKException oE = new BQSDKException(strCanDelete);
-				oE.Code = (BQSDKException.ErrorCodeProperty.ClientHasDependency);
+				oE.Code = BQSDKException.ErrorCodeProperty.ClientHasDependency;
 				throw (oE);
 			}
 			try

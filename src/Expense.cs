@@ -50,7 +50,7 @@ namespace BillQuickSDK2012
                 else
                 {
                     BQSDKException Be = new BQSDKException("The SQL Query should only be a SELECT Query");
-                    Be.Code = Convert.ToInt16(BQSDKExceptionMessages.SQLnotSELECT);
+                    Be.Code = (int)BQSDKExceptionMessages.SQLnotSELECT;
                     throw Be;
                 }
             }
@@ -122,7 +122,7 @@ namespace BillQuickSDK2012
                 else
                 {
                     BQSDKException Be = new BQSDKException("Connection not established");
-                    Be.Code = Convert.ToInt16(BQSDKExceptionMessages.ConnectionNotEstablished);
+                    Be.Code = (int)BQSDKExceptionMessages.ConnectionNotEstablished;
                     throw Be;
                 }
 
@@ -260,7 +260,7 @@ namespace BillQuickSDK2012
                 else
                 {
                     BQSDKException Be = new BQSDKException("Connection not established");
-                    Be.Code = Convert.ToInt16(BQSDKExceptionMessages.ConnectionNotEstablished);
+                    Be.Code = (int)BQSDKExceptionMessages.ConnectionNotEstablished;
                     throw Be;
                 }
             }
@@ -270,7 +270,7 @@ namespace BillQuickSDK2012
                 if (!GlobalVars.gb_AllowConnect)
                 {
                     BQSDKException Be = new BQSDKException("Connection not established");
-                    Be.Code = Convert.ToInt16(BQSDKExceptionMessages.ConnectionNotEstablished);
+                    Be.Code = (int)BQSDKExceptionMessages.ConnectionNotEstablished;
                     throw Be;
                 }
 
@@ -403,14 +403,14 @@ namespace BillQuickSDK2012
                 if (!GlobalVars.gb_AllowConnect)
                 {
                     BQSDKException Be = new BQSDKException("Connection not established");
-                    Be.Code = Convert.ToInt16(BQSDKExceptionMessages.ConnectionNotEstablished);
+                    Be.Code = (int)BQSDKExceptionMessages.ConnectionNotEstablished;
                     throw Be;
                 }
 
                 if (ExpData.ExpCode == "" || ExpData.ExpCode == null)
                 {
                     BQSDKException Be = new BQSDKException("Expense Code is required field");
-                    Be.Code = Convert.ToInt16(BQSDKExceptionMessages.MandatoryFieldsNotSupplied);
+                    Be.Code = (int)BQSDKExceptionMessages.MandatoryFieldsNotSupplied;
                     throw Be;
                 }
 
@@ -420,7 +420,7 @@ namespace BillQuickSDK2012
                 if (ExpData.ExpDescription == "" || ExpData.ExpDescription == null)
                 {
                     BQSDKException Be = new BQSDKException("Expense Description is required field");
-                    Be.Code = Convert.ToInt16(BQSDKExceptionMessages.MandatoryFieldsNotSupplied);
+                    Be.Code = (int)BQSDKExceptionMessages.MandatoryFieldsNotSupplied;
                     throw Be;
                 }
 
@@ -429,7 +429,7 @@ namespace BillQuickSDK2012
                 if (GlobalVars.IDExists("Expense", "ExpID", ExpData.ExpID) > 0)
                 {
                     BQSDKException Be = new BQSDKException("ExpenseID already exist.");
-                    Be.Code = Convert.ToInt16(BQSDKExceptionMessages.MandatoryFieldsNotSupplied);
+                    Be.Code = (int)BQSDKExceptionMessages.MandatoryFieldsNotSupplied;
                     throw Be;
                 }
 
@@ -544,7 +544,7 @@ namespace BillQuickSDK2012
                 if (!GlobalVars.gb_AllowConnect)
                 {
                     BQSDKException Be = new BQSDKException("Connection not established");
-                    Be.Code = Convert.ToInt16(BQSDKExceptionMessages.ConnectionNotEstablished);
+                    Be.Code = (int)BQSDKExceptionMessages.ConnectionNotEstablished;
                     throw Be;
                 }
 
@@ -627,7 +627,7 @@ namespace BillQuickSDK2012
                 {
 
                     BQSDKException Be = new BQSDKException("ExpID is required field");
-                    Be.Code = Convert.ToInt16(BQSDKExceptionMessages.MandatoryFieldsNotSupplied);
+                    Be.Code = (int)BQSDKExceptionMessages.MandatoryFieldsNotSupplied;
                     throw Be;
 
                 }
@@ -636,7 +636,7 @@ namespace BillQuickSDK2012
                 {
 
                     BQSDKException Be = new BQSDKException("ExpID " + ExpData.ExpID + " does not exist. Please provide a valid ExpID");
-                    Be.Code = Convert.ToInt16(BQSDKExceptionMessages.RecordDoesnotExist);
+                    Be.Code = (int)BQSDKExceptionMessages.RecordDoesnotExist;
                     throw Be;
 
                 }
@@ -645,7 +645,7 @@ namespace BillQuickSDK2012
                 {
 
                     BQSDKException Be = new BQSDKException("ExpCode is required field");
-                    Be.Code = Convert.ToInt16(BQSDKExceptionMessages.MandatoryFieldsNotSupplied);
+                    Be.Code = (int)BQSDKExceptionMessages.MandatoryFieldsNotSupplied;
                     throw Be;
 
                 }
@@ -656,14 +656,14 @@ namespace BillQuickSDK2012
                 {
 
                     BQSDKException Be = new BQSDKException("Expense Description is required field");
-                    Be.Code = Convert.ToInt16(BQSDKExceptionMessages.MandatoryFieldsNotSupplied);
+                    Be.Code = (int)BQSDKExceptionMessages.MandatoryFieldsNotSupplied;
                     throw Be;
                 }
 
                 if (!GlobalVars.gf_CheckLastUpdate("Expense", ExpData.ExpID, LastUpdated))
                 {
                     BQSDKException Be = new BQSDKException("The data for the ExpID (" + ExpData.ExpID + ") has been modified since the last time the data was retrieved by you.");
-                    Be.Code = Convert.ToInt16(BQSDKExceptionMessages.DataHasBeenModified);
+                    Be.Code = (int)BQSDKExceptionMessages.DataHasBeenModified;
                     throw Be;
                 }
 
@@ -677,7 +677,7 @@ namespace BillQuickSDK2012
                     if (!test.Equals(string.Empty))
                     {
                         BQSDKException Be = new BQSDKException(test);
-                        Be.Code = Convert.ToInt16(BQSDKExceptionMessages.MandatoryFieldsNotSupplied);
+                        Be.Code = (int)BQSDKExceptionMessages.MandatoryFieldsNotSupplied;
                         throw Be;
                     }
 

@@ -233,7 +233,7 @@ namespace BillQuickSDK2012
                     TimeEntries[i].TEDescription = dt.Rows[i]["TEDescription"].ToString();  
                     
                     if (!Convert.IsDBNull(dt.Rows[i]["TEHours"])) TimeEntries[i].TEHours = double.Parse(dt.Rows[i]["TEHours"].ToString());
-                    if (!Convert.IsDBNull(dt.Rows[i]["TEDate"])) TimeEntries[i].TEDate = (DateTime)DateTime.Parse(dt.Rows[i]["TEDate"].ToString());
+                    if (!Convert.IsDBNull(dt.Rows[i]["TEDate"])) TimeEntries[i].TEDate = DateTime.Parse(dt.Rows[i]["TEDate"].ToString());
                     TimeEntries[i].TEMemo = dt.Rows[i]["TEMemo"].ToString();
                     if (!Convert.IsDBNull(dt.Rows[i]["TEPosted"])) TimeEntries[i].TEPosted = int.Parse(dt.Rows[i]["TEPosted"].ToString());
                     if (!Convert.IsDBNull(dt.Rows[i]["aHours"])) TimeEntries[i].Hours = double.Parse(dt.Rows[i]["aHours"].ToString());
@@ -265,7 +265,7 @@ namespace BillQuickSDK2012
 
                     }
                    
-                    if(!Convert.IsDBNull(dt.Rows[i]["LastUpdated"])) TimeEntries[i].LastUpdated = (DateTime)DateTime.Parse(dt.Rows[i]["LastUpdated"].ToString());
+                    if(!Convert.IsDBNull(dt.Rows[i]["LastUpdated"])) TimeEntries[i].LastUpdated = DateTime.Parse(dt.Rows[i]["LastUpdated"].ToString());
                     else TimeEntries[i].LastUpdated = DateTime.UtcNow;
                     
                     if (!Convert.IsDBNull(dt.Rows[i]["ShowMemoOnInvoice"])) TimeEntries[i].ShowMemoOnInvoice = Int32.Parse(dt.Rows[i]["ShowMemoOnInvoice"].ToString());
