@@ -359,7 +359,7 @@ namespace BillQuickSDK2012
                 // The ClientID is looked up from the project, then from the unpaid invoice row
                 // (PayID is NULL), then from the Client table. If the lookup returns null,
                 // objRes.ToString() throws and is reported as an SDK error.
-                object objRes = new object();
+                object objRes;
                 if(!string.IsNullOrEmpty(PaymentDetails.ProjectID))
                 {
                     strLookupSQL = "Select ClientID from Project where ProjectID ='" + GlobalVars.gf_CleanString(PaymentDetails.ProjectID) + "'";

@@ -202,7 +202,7 @@ namespace BillQuickSDK2012
                 Ex.Code = 1004;
                 throw Ex;
             }
-            DataTable dt=new DataTable();
+            DataTable dt;
             TimeEntryDataTable[] TimeEntries;
 
             try
@@ -528,8 +528,7 @@ if (Convert.ToDouble(GlobalVars.Version) >= 13)
                 strSQL+= GlobalVars.gf_AppendSQLInsertString(TimeEntry.ProjectID, "", GlobalVars.gs_DataProvider);
                 strSQL+=",";
                 string strSQL1 = "Select ProjectName from Project where ProjectID =" + GlobalVars.gf_AppendSQLInsertString(TimeEntry.ProjectID, "", GlobalVars.gs_DataProvider) + ";";
-                    object TRetVal = new object();
-                    TRetVal = GlobalVars.gf_ExecuteQueryScalar(strSQL1);
+                    object TRetVal = GlobalVars.gf_ExecuteQueryScalar(strSQL1);
                     strSQL += GlobalVars.gf_AppendSQLInsertString(TRetVal.ToString(), "", GlobalVars.gs_DataProvider);
                 strSQL+=",";
                 strSQL+= GlobalVars.gf_AppendSQLInsertString(TimeEntry.TEBill.ToString(), "number", GlobalVars.gs_DataProvider);
@@ -572,8 +571,7 @@ if (Convert.ToDouble(GlobalVars.Version) >= 13)
                 if (TimeEntry.TEDescription == null || TimeEntry.TEDescription == "")
                 {
                     string strSQL5 = "Select ActivityDescription from Activity where ActivityID =" + GlobalVars.gf_AppendSQLInsertString(TimeEntry.ActivityID, "", GlobalVars.gs_DataProvider) + ";";
-                    object Ret = new object();
-                    Ret = GlobalVars.gf_ExecuteQueryScalar(strSQL5);
+                    object Ret = GlobalVars.gf_ExecuteQueryScalar(strSQL5);
                     TimeEntry.TEDescription = Ret.ToString();
                 }
                     strSQL += GlobalVars.gf_AppendSQLInsertString(TimeEntry.TEDescription, "", GlobalVars.gs_DataProvider);
@@ -585,8 +583,7 @@ if (Convert.ToDouble(GlobalVars.Version) >= 13)
                 strSQL+=",";
                 //issub from Employee
                 string strSQL4 = "Select issub from Employee where EmployeeID =" + GlobalVars.gf_AppendSQLInsertString(TimeEntry.EmployeeID, "", GlobalVars.gs_DataProvider) + ";";
-                    object RetVal = new object();
-                    RetVal = GlobalVars.gf_ExecuteQueryScalar(strSQL4);
+                    object RetVal = GlobalVars.gf_ExecuteQueryScalar(strSQL4);
                 strSQL+= GlobalVars.gf_AppendSQLInsertString(RetVal.ToString(), "number", GlobalVars.gs_DataProvider);
                
                 strSQL+=",";
@@ -742,7 +739,6 @@ return returnvalue;
             {
                 strSQL = "SELECT ParamValue FROM BQSTable WHERE ParamName = '" + AppName + "_" + KeyName + "';";
             }
-            val = new object();
             val = GlobalVars.gf_ExecuteQueryScalar(strSQL);
             if (val == (object)"")
             {
