@@ -78,9 +78,9 @@ namespace BillQuickSDK2012
         {
             if (GlobalVars.gb_AllowConnect == false)
             {
-                BQSDKException Eex = new BQSDKException("Connection not established");
-                Eex.Code = 1004;
-                throw Eex;
+                BQSDKException ex = new BQSDKException("Connection not established");
+                ex.Code = 1004;
+                throw ex;
             }
 
             DataTable dt;

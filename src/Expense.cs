@@ -478,13 +478,13 @@ namespace BillQuickSDK2012
                     int ret = GlobalVars.ExecuteNonQuery(sSQL);
 
 
-                    string gsInsertSQL1 = "INSERT INTO ExpenseGroupDetail(XGDetailID,ExpID,XGID, LastUpdated) VALUES( ";
-                    gsInsertSQL1 = gsInsertSQL1 + GlobalVars.gf_AppendSQLInsertString(Guid.NewGuid().ToString(), "guid", GlobalVars.gs_DataProvider);
-                        gsInsertSQL1 += "," + GlobalVars.gf_AppendSQLInsertString(ExpData.ExpID, "", GlobalVars.gs_DataProvider);
-                        gsInsertSQL1 = gsInsertSQL1 + "," + GlobalVars.gf_AppendSQLInsertString("ALL", "", GlobalVars.gs_DataProvider);
-                        gsInsertSQL1 = gsInsertSQL1 + "," + GlobalVars.gf_AppendSQLInsertString(GlobalVars.MakeUSDATE(DateTime.UtcNow.ToString()), "Date", GlobalVars.gs_DataProvider);
-                        gsInsertSQL1 = gsInsertSQL1 + ")";
-                        GlobalVars.ExecuteNonQuery(gsInsertSQL1);
+                    string sXGDetailSQL = "INSERT INTO ExpenseGroupDetail(XGDetailID,ExpID,XGID, LastUpdated) VALUES( ";
+                    sXGDetailSQL = sXGDetailSQL + GlobalVars.gf_AppendSQLInsertString(Guid.NewGuid().ToString(), "guid", GlobalVars.gs_DataProvider);
+                        sXGDetailSQL += "," + GlobalVars.gf_AppendSQLInsertString(ExpData.ExpID, "", GlobalVars.gs_DataProvider);
+                        sXGDetailSQL = sXGDetailSQL + "," + GlobalVars.gf_AppendSQLInsertString("ALL", "", GlobalVars.gs_DataProvider);
+                        sXGDetailSQL = sXGDetailSQL + "," + GlobalVars.gf_AppendSQLInsertString(GlobalVars.MakeUSDATE(DateTime.UtcNow.ToString()), "Date", GlobalVars.gs_DataProvider);
+                        sXGDetailSQL = sXGDetailSQL + ")";
+                        GlobalVars.ExecuteNonQuery(sXGDetailSQL);
 
                     return ret;
                 }
@@ -672,11 +672,11 @@ namespace BillQuickSDK2012
                 try
                 {
 
-                    string test;
-                    test = checkExpense(ExpData.ExpID, ExpData.ExpCode, ExpData.ExpSub);
-                    if (!test.Equals(string.Empty))
+                    string result;
+                    result = checkExpense(ExpData.ExpID, ExpData.ExpCode, ExpData.ExpSub);
+                    if (!result.Equals(string.Empty))
                     {
-                        BQSDKException Be = new BQSDKException(test);
+                        BQSDKException Be = new BQSDKException(result);
                         Be.Code = (int)BQSDKExceptionMessages.MandatoryFieldsNotSupplied;
                         throw Be;
                     }
@@ -771,15 +771,15 @@ namespace BillQuickSDK2012
                 {
                     try
                     {
-                        string iRetVal;
-                        iRetVal = GlobalVars.gf_ExecuteQueryScalar("SELECT COUNT(*) FROM ExpenseLog where ExpID = '" + ExpID + "'");
+                        string result;
+                        result = GlobalVars.gf_ExecuteQueryScalar("SELECT COUNT(*) FROM ExpenseLog where ExpID = '" + ExpID + "'");
 
-                        if (!iRetVal.Equals("0")) return "The ExpCode and ExpSub cannot be changed as there exists data in ExpenseLog which reference the old ExpID";
-                        iRetVal = string.Empty;
+                        if (!result.Equals("0")) return "The ExpCode and ExpSub cannot be changed as there exists data in ExpenseLog which reference the old ExpID";
+                        result = string.Empty;
 
-                        iRetVal = GlobalVars.gf_ExecuteQueryScalar("SELECT COUNT(*) FROM Expense where ExpID = '" + ExpCode + ":" + ExpSub + "'");
+                        result = GlobalVars.gf_ExecuteQueryScalar("SELECT COUNT(*) FROM Expense where ExpID = '" + ExpCode + ":" + ExpSub + "'");
 
-                        if (!iRetVal.Equals("0")) return ("The new ExpID " + ExpCode + ":" + ExpSub + " already exists in the Expense table.");
+                        if (!result.Equals("0")) return ("The new ExpID " + ExpCode + ":" + ExpSub + " already exists in the Expense table.");
                         
                         return string.Empty;
 

@@ -50,10 +50,10 @@ namespace BillQuickSDK2012
         {
             if (GlobalVars.gb_AllowConnect == true)
             {
-                string temp;
+                string strSQL;
 
-                temp = "SELECT * FROM ExpenseLog";
-                return GetExpenseLogBySQL(temp, PageNo);
+                strSQL = "SELECT * FROM ExpenseLog";
+                return GetExpenseLogBySQL(strSQL, PageNo);
             }
             else
             {
@@ -86,23 +86,23 @@ namespace BillQuickSDK2012
             if (GlobalVars.gb_AllowConnect == true)
             {
                 Field = GlobalVars.gf_CleanString(Field);
-                string temp;
+                string strSQL;
                 switch (FilterCriteria)
                 {
                     case Type.Employee:
-                        temp = "SELECT * FROM ExpenseLog where EmployeeID='" + Field + "'";
+                        strSQL = "SELECT * FROM ExpenseLog where EmployeeID='" + Field + "'";
                         break;
                     case Type.Expense:
-                        temp = "SELECT * FROM ExpenseLog where ExpID='" + Field + "'";
+                        strSQL = "SELECT * FROM ExpenseLog where ExpID='" + Field + "'";
                         break;
                     case Type.Project:
-                        temp = "SELECT * FROM ExpenseLog where ProjectID='" + Field + "'";
+                        strSQL = "SELECT * FROM ExpenseLog where ProjectID='" + Field + "'";
                         break;
                     default:
-                        temp = "SELECT * FROM ExpenseLog ";
+                        strSQL = "SELECT * FROM ExpenseLog ";
                         break;
                 }
-                return GetExpenseLogBySQL(temp, PageNo);
+                return GetExpenseLogBySQL(strSQL, PageNo);
             }
             else
             {
@@ -137,38 +137,38 @@ namespace BillQuickSDK2012
             if (GlobalVars.gb_AllowConnect == true)
             {
                 Field = GlobalVars.gf_CleanString(Field);
-                string temp;
+                string strSQL;
                 switch (FilterCriteria)
                 {
                     case Type.Employee:
-                        temp = "SELECT * FROM ExpenseLog WHERE EmployeeID='" + Field + "'";
+                        strSQL = "SELECT * FROM ExpenseLog WHERE EmployeeID='" + Field + "'";
                         break;
                     case Type.Expense:
-                        temp = "SELECT * FROM ExpenseLog WHERE ExpID='" + Field + "'";
+                        strSQL = "SELECT * FROM ExpenseLog WHERE ExpID='" + Field + "'";
                         break;
                     case Type.Project:
-                        temp = "SELECT * FROM ExpenseLog WHERE ProjectID='" + Field + "'";
+                        strSQL = "SELECT * FROM ExpenseLog WHERE ProjectID='" + Field + "'";
                         break;
                     default:
-                        temp = "SELECT * FROM ExpenseLog ";
+                        strSQL = "SELECT * FROM ExpenseLog ";
                         break;
                 }
                 if (!string.IsNullOrEmpty(FilterCriteria2))
                 {
                     if (FilterCriteria != Type.Employee && FilterCriteria != Type.Expense && FilterCriteria != Type.Project)
-                        temp += " WHERE " + FilterCriteria2;
+                        strSQL += " WHERE " + FilterCriteria2;
                     else
-                        temp += " AND (" + FilterCriteria2 + ")";
+                        strSQL += " AND (" + FilterCriteria2 + ")";
                 }
 
-                if (!GlobalVars.checkSQL(temp))
+                if (!GlobalVars.checkSQL(strSQL))
                 {
                     BQSDKException sqlEx = new BQSDKException("The SQL Query should only be a SELECT Query");
                     sqlEx.Code = 1000;
                     throw sqlEx;
                 }
 
-                return GetExpenseLogBySQL(temp, PageNo);
+                return GetExpenseLogBySQL(strSQL, PageNo);
             }
             else
             {
@@ -201,17 +201,17 @@ namespace BillQuickSDK2012
 
             if ( GlobalVars.gb_AllowConnect == true)
             {
-                string temp;
+                string strSQL;
                 switch (GlobalVars.gs_DataProvider.ToUpper())
                 {
                     case "JET":
-                        temp = "SELECT * FROM ExpenseLog where ELDate Between #" + GlobalVars.MakeUSDATE(dateForm) + "# AND #" + GlobalVars.MakeUSDATE(dateTo) + "#";
+                        strSQL = "SELECT * FROM ExpenseLog where ELDate Between #" + GlobalVars.MakeUSDATE(dateForm) + "# AND #" + GlobalVars.MakeUSDATE(dateTo) + "#";
                         break;
                     default:
-                        temp = "SELECT * FROM ExpenseLog where ELDate Between '" + GlobalVars.MakeUSDATE(dateForm) + "' AND '" + GlobalVars.MakeUSDATE(dateTo) + "'";
+                        strSQL = "SELECT * FROM ExpenseLog where ELDate Between '" + GlobalVars.MakeUSDATE(dateForm) + "' AND '" + GlobalVars.MakeUSDATE(dateTo) + "'";
                         break;
                 }
-                return GetExpenseLogBySQL(temp, PageNo);
+                return GetExpenseLogBySQL(strSQL, PageNo);
             }
             else
             {
@@ -440,7 +440,7 @@ namespace BillQuickSDK2012
             ExpenseEntry.ELID = ELID;
             try
             {
-                int temp = -1;
+                int memoflag = -1;
                 int taxflag = 0;
                 string ELIDString = ELID.ToString();
 
@@ -480,8 +480,8 @@ namespace BillQuickSDK2012
                 sSql += ",";
                 sSql += GlobalVars.gf_AppendSQLInsertString(ExpenseEntry.ELUnits.ToString(), "number", GlobalVars.gs_DataProvider);
                 sSql += ",";
-                if (ExpenseEntry.ELMemo == "" || ExpenseEntry.ELMemo == null) temp = 0;
-                sSql += GlobalVars.gf_AppendSQLInsertString(temp.ToString(), "number", GlobalVars.gs_DataProvider);
+                if (ExpenseEntry.ELMemo == "" || ExpenseEntry.ELMemo == null) memoflag = 0;
+                sSql += GlobalVars.gf_AppendSQLInsertString(memoflag.ToString(), "number", GlobalVars.gs_DataProvider);
                 sSql += ",";
                 sSql += GlobalVars.gf_AppendSQLInsertString("0", "number", GlobalVars.gs_DataProvider);
                 sSql += ",";
@@ -629,7 +629,7 @@ namespace BillQuickSDK2012
 
             try
             {
-                int temp = -1;
+                int memoflag = -1;
                 int taxflag = 0;
                 string SET = "";
 
@@ -646,8 +646,8 @@ namespace BillQuickSDK2012
                 if (ExpenseEntry.IsDirty(ExpenseLogDataTable.IsDirtyenum.eLBilled)) SET += "," + GlobalVars.gf_AppendSQLUpdateString("ELBilled", ExpenseEntry.ELBilled.ToString(), "", GlobalVars.gs_DataProvider);
                 if (ExpenseEntry.IsDirty(ExpenseLogDataTable.IsDirtyenum.eLDate)) SET += "," + GlobalVars.gf_AppendSQLUpdateString("ELDate", GlobalVars.MakeUSDATE(ExpenseEntry.ELDate.ToString()), "Date", GlobalVars.gs_DataProvider);
                 if (ExpenseEntry.IsDirty(ExpenseLogDataTable.IsDirtyenum.eLUnits)) SET += "," + GlobalVars.gf_AppendSQLUpdateString("ELUnits", ExpenseEntry.ELUnits.ToString(), "number", GlobalVars.gs_DataProvider);
-                if (ExpenseEntry.ELMemo == "" || ExpenseEntry.ELMemo == null) temp = 0;
-                if (ExpenseEntry.IsDirty(ExpenseLogDataTable.IsDirtyenum.eLMemo)) SET += "," + GlobalVars.gf_AppendSQLUpdateString("ELMemoFlag", temp.ToString(), "number", GlobalVars.gs_DataProvider);
+                if (ExpenseEntry.ELMemo == "" || ExpenseEntry.ELMemo == null) memoflag = 0;
+                if (ExpenseEntry.IsDirty(ExpenseLogDataTable.IsDirtyenum.eLMemo)) SET += "," + GlobalVars.gf_AppendSQLUpdateString("ELMemoFlag", memoflag.ToString(), "number", GlobalVars.gs_DataProvider);
                 if (ExpenseEntry.IsDirty(ExpenseLogDataTable.IsDirtyenum.eLPosted)) SET += "," + GlobalVars.gf_AppendSQLUpdateString("ELPosted", ExpenseEntry.ELPosted.ToString(), "number", GlobalVars.gs_DataProvider);
                 if (ExpenseEntry.IsDirty(ExpenseLogDataTable.IsDirtyenum.eLTax1)) SET += "," + GlobalVars.gf_AppendSQLUpdateString("ELTax1", ExpenseEntry.ELTax1.ToString(), "number", GlobalVars.gs_DataProvider);
                 if (ExpenseEntry.IsDirty(ExpenseLogDataTable.IsDirtyenum.eLTax2)) SET += "," + GlobalVars.gf_AppendSQLUpdateString("ELTax2", ExpenseEntry.ELTax2.ToString(), "number", GlobalVars.gs_DataProvider);

@@ -338,10 +338,10 @@ namespace BillQuickSDK2012
             result = Convert.ToDouble(iTime) / 60;
             int firstPart;
             int secondPart;
-            string timeArray = "";
+            string strTime = "";
             string suffixString = "";
-            string temp2 = "";
-            string temp = "";
+            string sMinutes = "";
+            string sHours = "";
             firstPart = (int)Math.Floor(result);
             secondPart = Convert.ToInt16((result - firstPart) * 100);
             suffixString = "AM";
@@ -350,11 +350,11 @@ namespace BillQuickSDK2012
                 firstPart -= 12;
                 if (firstPart > 0 && firstPart < 10)
                 {
-                    temp = "0" + firstPart.ToString();
+                    sHours = "0" + firstPart.ToString();
                 }
                 else
                 {
-                    temp = firstPart.ToString();
+                    sHours = firstPart.ToString();
                 }
                 suffixString = "PM";
             }
@@ -362,7 +362,7 @@ namespace BillQuickSDK2012
             {
                 if (firstPart == 12)
                 {
-                    temp = firstPart.ToString();
+                    sHours = firstPart.ToString();
                     suffixString = "PM";
                 }
                 else
@@ -370,18 +370,18 @@ namespace BillQuickSDK2012
                     if (firstPart == 0)
                     {
                         firstPart = 12;
-                        temp = firstPart.ToString();
+                        sHours = firstPart.ToString();
                     }
                     else
                     {
                         // checks for hour digits
                         if (firstPart > 0 && firstPart < 10)
                         {
-                            temp = "0" + firstPart.ToString();
+                            sHours = "0" + firstPart.ToString();
                         }
                         else
                         {
-                            temp = firstPart.ToString();
+                            sHours = firstPart.ToString();
                         }
                     }
                 }
@@ -390,15 +390,15 @@ namespace BillQuickSDK2012
             // checks for minute digits
             if (secondPart < 10)
             {
-                temp2 = "0" + secondPart.ToString();
+                sMinutes = "0" + secondPart.ToString();
             }
             else
             {
-                temp2 = secondPart.ToString();
+                sMinutes = secondPart.ToString();
             }
-            timeArray = temp + ":" + temp2 + " " + suffixString;
+            strTime = sHours + ":" + sMinutes + " " + suffixString;
 
-            return timeArray;
+            return strTime;
         }
         public static string MakeUSDATE(object inDate)
         {
@@ -614,7 +614,7 @@ namespace BillQuickSDK2012
             string sNewValue = null;
             sNewValue = pValue;
             string pData = null;
-            short Iii = 0;
+            short Suffix = 0;
             string pSQL = null;
             bool Colon = false;
             while (true)
@@ -630,7 +630,7 @@ namespace BillQuickSDK2012
                 {
                     break;
                 }
-                Iii++;
+                Suffix++;
                 if (pValue.EndsWith(":"))
                 {
                     Colon = true;
@@ -643,7 +643,7 @@ namespace BillQuickSDK2012
                 }
                 if (pValue.Length >= FieldLength)
                 {
-                    if (Iii > 9)
+                    if (Suffix > 9)
                     {
                         sNewValue = sNewValue.Substring(0, FieldLength - 3);
                     }
@@ -651,11 +651,11 @@ namespace BillQuickSDK2012
                     {
                         sNewValue = sNewValue.Substring(0, FieldLength - 2);
                     }
-                    sNewValue = sNewValue + Convert.ToString(Iii) + (Colon ? ":" : "");
+                    sNewValue = sNewValue + Convert.ToString(Suffix) + (Colon ? ":" : "");
                 }
                 else
                 {
-                    if (Iii > 9)
+                    if (Suffix > 9)
                     {
                         if (FieldLength - 2 <= sNewValue.Length)
                         {
@@ -670,7 +670,7 @@ namespace BillQuickSDK2012
                         }
                     }
 
-                    sNewValue = sNewValue + Convert.ToString(Iii) + (Colon ? ":" : "");
+                    sNewValue = sNewValue + Convert.ToString(Suffix) + (Colon ? ":" : "");
                 }
             }
             return sNewValue;

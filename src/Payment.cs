@@ -25,8 +25,8 @@ namespace BillQuickSDK2012
         /// </summary>
         public int GetTotalPages()
         {
-            int ordinal = GlobalVars.NoOfRows("Payment","");
-            return ordinal;
+            int pageCount = GlobalVars.NoOfRows("Payment","");
+            return pageCount;
         }
 
         /// <summary>
@@ -37,7 +37,7 @@ namespace BillQuickSDK2012
         /// </summary>
         public int GetTotalPages(Type FilterCriteria, string Field)
         {
-            int ordinal;
+            int pageCount;
             string sqlStr;
             switch (FilterCriteria)
             {
@@ -56,8 +56,8 @@ namespace BillQuickSDK2012
                     sqlStr = "Select Count(*) FROM Payment";
                     break;
             }
-            ordinal = GlobalVars.NoOfRows("Payment",sqlStr);
-            return ordinal;
+            pageCount = GlobalVars.NoOfRows("Payment",sqlStr);
+            return pageCount;
         }
 
         /// <summary>

@@ -462,8 +462,8 @@ namespace BillQuickSDK2012
 
             try
             {
-                string pid = "-1";
-                if (ProjectData.ParentProjectID == "" || ProjectData.ParentProjectID == null) pid = "0";
+                string isPhase = "-1";
+                if (ProjectData.ParentProjectID == "" || ProjectData.ParentProjectID == null) isPhase = "0";
                 string strSQL = "INSERT INTO Project(ProjectIsPhase,ClientID,DueDate,EmployeeID,MainExpenseTax,MainServiceTax,ParentProjectID,PhaseDescription,";
                 strSQL = strSQL + "ProjectCity,ProjectCode,ProjectConAmt,ProjectConType,ProjectCost,ProjectCountry,ProjectExpAmt,ProjectBillSchedRecurrAmt,ProjectID,";
                 strSQL = strSQL + "ProjectMemo,ProjectName,ProjectPhase,ProjectServAmt,ProjectStartDate,ProjectStatus,ProjectStreet,ProjectZip,projectBillSchedFreq";
@@ -481,7 +481,7 @@ namespace BillQuickSDK2012
                     strSQL += ",MinimumRetainer,UseBudgetComparison";
                 }
                 strSQL = strSQL + ") VALUES (";
-                strSQL = strSQL + GlobalVars.gf_AppendSQLInsertString(pid, "number", GlobalVars.gs_DataProvider);
+                strSQL = strSQL + GlobalVars.gf_AppendSQLInsertString(isPhase, "number", GlobalVars.gs_DataProvider);
                 strSQL = strSQL + "," + GlobalVars.gf_AppendSQLInsertString(ProjectData.ClientID, "", GlobalVars.gs_DataProvider);
                 strSQL = strSQL + "," + GlobalVars.gf_AppendSQLInsertString(GlobalVars.MakeUSDATE(ProjectData.DueDate.ToString()), "Date", GlobalVars.gs_DataProvider);
                 strSQL = strSQL + "," + GlobalVars.gf_AppendSQLInsertString(ProjectData.EmployeeID, "", GlobalVars.gs_DataProvider);
@@ -745,12 +745,12 @@ namespace BillQuickSDK2012
 
             try
             {
-                string pid = "-1";
+                string isPhase = "-1";
                 string strSQL = "";
                 if (ProjectData.IsDirty(ProjectDataTable.IsDirtyenum.parentProjectID))
                 {
-                    if (ProjectData.ParentProjectID == "" || ProjectData.ParentProjectID == null) pid = "0";
-                    strSQL = strSQL + GlobalVars.gf_AppendSQLUpdateString("ProjectIsPhase", pid, "number", GlobalVars.gs_DataProvider);
+                    if (ProjectData.ParentProjectID == "" || ProjectData.ParentProjectID == null) isPhase = "0";
+                    strSQL = strSQL + GlobalVars.gf_AppendSQLUpdateString("ProjectIsPhase", isPhase, "number", GlobalVars.gs_DataProvider);
                 }
 
                 if (ProjectData.IsDirty(ProjectDataTable.IsDirtyenum.clientID)) strSQL += "," + GlobalVars.gf_AppendSQLUpdateString("ClientID", ProjectData.ClientID, "", GlobalVars.gs_DataProvider);

@@ -696,7 +696,7 @@ return returnvalue;
 
         private void fp_TimeIncr()
         {
-            string strsql;
+            string tedatelimit;
             double timeincr = gf_GetSettings("FRMTIMECARD", "TIMEINCR");
             double is_only_b_hours = gf_GetSettings("FRMTIMECARD", "B_HOURS_ONLY");
             if (is_only_b_hours == 0)
@@ -715,10 +715,10 @@ return returnvalue;
             {
                 fdbl_TimeIncr = 0;
             }
-            strsql = Convert.ToString(gf_GetSettings("FRMTIMECARD", "TEDATELIMIT"));
-            if (strsql != "")
+            tedatelimit = Convert.ToString(gf_GetSettings("FRMTIMECARD", "TEDATELIMIT"));
+            if (tedatelimit != "")
             {
-                fi_TEDateLimit = Convert.ToInt16(strsql);
+                fi_TEDateLimit = Convert.ToInt16(tedatelimit);
             }
             else
             {

@@ -64,8 +64,8 @@ namespace BillQuickSDK2012
 		public int GetTotalPages()
 		{
 			
-			int NoOfRows = GlobalVars.NoOfRows("Employee", "IsSub=-1");
-			return NoOfRows;
+			int NoOfPages = GlobalVars.NoOfRows("Employee", "IsSub=-1");
+			return NoOfPages;
 		} //End of GetTotalPages - (1)
 		
 		
@@ -75,7 +75,7 @@ namespace BillQuickSDK2012
 		/// <param name="strSearch">search Criterion
 		/// </param>
 		/// 
-		/// <returns> int NoOfRows
+		/// <returns> int NoOfPages
 		/// </returns>
 		/// 
 		/// <exception cref="BQSDKException">For any other System Errors 
@@ -85,14 +85,14 @@ namespace BillQuickSDK2012
 		public int GetTotalPages(string strSearch)
 		{
 			
-			int NoOfRows;
+			int NoOfPages;
 			string strWhere;
 			strWhere = " IsSub=-1";
 			if (!strSearch.Equals(string.Empty))
 				strWhere = strWhere + " AND " + strSearch;
 			
-			NoOfRows = GlobalVars.NoOfRows("Employee", strWhere);
-			return NoOfRows;
+			NoOfPages = GlobalVars.NoOfRows("Employee", strWhere);
+			return NoOfPages;
 		} //End of Function GetTotalPages - (2)
 		
 		
