@@ -316,9 +316,8 @@ namespace BillQuickSDK2012
                     throw objExcp;
                 }
             }
-            // The enum's hash code is its underlying integer value, and "6" is compared with it as
-            // the Debit code. A retainer cannot be paid by Debit.
-            if(PaymentDetails.PayRetainer.ToString() == "-1" && (PaymentDetails.PayMethod).GetHashCode().ToString() == "6")
+            // A retainer cannot be paid by Debit.
+            if(PaymentDetails.PayRetainer.ToString() == "-1" && PaymentDetails.PayMethod == PaymentDataTable.PaymentType.Debit)
             {
                 objExcp = new BQSDKException("Retainer cannot have Debit as Pay Method.");
                 objExcp.Code = 1011;
@@ -337,7 +336,7 @@ namespace BillQuickSDK2012
                 // caller set.
                 PaymentDetails.TransactionPayAmtApplied = PaymentDetails.PayAmt;
                 // Debit amounts are always stored as negative: 50 or -50 both become -50.
-                if ((PaymentDetails.PayMethod).GetHashCode().ToString() == "6")
+                if (PaymentDetails.PayMethod == PaymentDataTable.PaymentType.Debit)
                 {
                     strSQL += GlobalVars.gf_AppendSQLInsertString((Math.Abs(PaymentDetails.PayAmt) * (-1)).ToString(), "number", GlobalVars.gs_DataProvider);
                 }
@@ -424,7 +423,7 @@ namespace BillQuickSDK2012
 
                 strSQL += GlobalVars.gf_AppendSQLInsertString(objRes.ToString(), "", GlobalVars.gs_DataProvider);
                 strSQL += ",";
-                if((PaymentDetails.PayMethod).GetHashCode().ToString() == "6")
+                if(PaymentDetails.PayMethod == PaymentDataTable.PaymentType.Debit)
                 {
                     strSQL += GlobalVars.gf_AppendSQLInsertString((Math.Abs(PaymentDetails.TransactionPayAmtApplied) * (-1)).ToString(), "number", GlobalVars.gs_DataProvider);
                 }
